@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty Unity component.
+/// </summary>
+public class BallManager : MonoBehaviour
+{
+	void Start ()
+    {
+	
+	}
+
+	void Update ()
+    {
+	
+	}
+}

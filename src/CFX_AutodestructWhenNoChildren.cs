@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CFX_AutodestructWhenNoChildren : MonoBehaviour
+{
+	void Update()
+	{
+		// An object that starts with no children is destroyed on its first frame.
+		if (transform.childCount == 0)
+		{
+			Destroy(gameObject);
+		}
+	}
+}
