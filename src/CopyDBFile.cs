@@ -146,10 +146,12 @@ public class CopyDBFile : MonoBehaviour
 						}
 						currentQr.Release ();
 						
-						// The temp db is closed before its file is moved over the live one.
+						// Both dbs are closed before the temp file is moved over the live one, which db then reopens.
 						tempDb.Close();
+						db.Close();
 						File.Delete(filename);
 						File.Move(tempFilename, filename);
+						db.Open(filename);
 					}
 				}
 			}

@@ -451,6 +451,7 @@ public class DatabaseGetter{
                 currentPotion = q.GetInteger("Potion");
                 currentMushroom = q.GetInteger("Mushroom");
                 currentScore = q.GetInteger("Score");
+                currentMushroomsNum = q.GetInteger("MushroomsNum");
                 usetTimeCurrent = q.GetString("UserTime");
             }
             q.Release();

@@ -94,7 +94,8 @@ public class ExplosionBlock : BlockInfo {
 
     /// <summary>
     /// Clears one cell to an EmptyBlock. A neighbouring bomb not yet destroyed has its fuse lit
-    /// instead and keeps its cell; MovingTwo cells are never cleared.
+    /// instead and keeps its cell; MovingTwo cells are never cleared. An empty cell gets an
+    /// EmptyBlock too; a cell past the map's edge is left alone.
     /// </summary>
     void removeBlock(BlockMap map, int x, int y)
     {
@@ -136,14 +137,9 @@ public class ExplosionBlock : BlockInfo {
         }
         else
         {
-            if (victim.gameObject.tag == "MovingTwo")
+            if (!BlockUtilities.IsWithinMapBounds(map, x, y, 0))
             {
                 return;
-            }
-
-            if (victim.transform.childCount == 0)
-            {
-                Destroy(child);
             }
 
             BlockLibrary blockLibrary = GameObject.Find("BlockLibrary").GetComponent<BlockLibrary>();

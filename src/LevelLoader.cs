@@ -187,6 +187,8 @@ public class LevelLoader : MonoBehaviour {
 	void Start(){
 		// The level is built on scene start through the same path as a restart.
 		restartLevel();
+		GameObject.Find("TimerLabel").GetComponent<TimerLabelScript>().StartTimer(new LevelManager().getLevelTimeByID(GameManager.instance.currentLevel));
+		maincamera.GetComponent<SmoothFollow>().levelStart();
 		
 		// Makes the button show the stored sound setting and keeps Music in step with it.
 		if(GameManager.instance.GetAudioSettings() == false){

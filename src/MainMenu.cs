@@ -165,9 +165,9 @@ public class MainMenu : MonoBehaviour
     public void OnApplicationPause(bool ppause)
     {
         if(ppause) {
-            FlurryAgent.Instance.onStartSession("FLURRY_API_KEY");
-        } else {
             FlurryAgent.Instance.onEndSession();
+        } else {
+            FlurryAgent.Instance.onStartSession("FLURRY_API_KEY");
         }
     }
  

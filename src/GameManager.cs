@@ -1,8 +1,8 @@
 using UnityEngine;
 
-public class OldGameManager : MonoBehaviour {
+public class GameManager : MonoBehaviour {
 	
-	public static OldGameManager instance = null;
+	public static GameManager instance = null;
 	
 	[HideInInspector]
 	public bool backToMenu;
@@ -23,6 +23,14 @@ public class OldGameManager : MonoBehaviour {
 	[HideInInspector]
 	public int currentCountryPage= 1;
 	
+	[HideInInspector]
+	public int mushrooms;
+	[HideInInspector]
+	public bool BackFromInGame;
+	[HideInInspector]
+	public bool showingAchievement;
+	private AchievementsManager achMan;
+	
 	/// <summary>
 	/// Each Awake replaces instance, so the newest copy wins. DontDestroyOnLoad keeps it across
 	/// scenes.
@@ -32,6 +40,7 @@ public class OldGameManager : MonoBehaviour {
 		Application.targetFrameRate=60;
 		
 		instance = this;
+		mushrooms = PlayerPrefs.GetInt("mushrooms");
 		
 		DontDestroyOnLoad(this);
 	}
@@ -81,5 +90,40 @@ public class OldGameManager : MonoBehaviour {
 	{
 		AchievementsManager achMan = new AchievementsManager();
 		AchievementsInfo temp = achMan.getAchievementByID(achievementID);
+		GameObject banner = Instantiate(Resources.Load("AchievementBanner")) as GameObject;
+		banner.GetComponent<AchievementBanner>().initialize(temp);
+		showingAchievement = true;
+	}
+	
+	public void updateMushrooms(int delta)
+	{
+		mushrooms += delta;
+		PlayerPrefs.SetInt("mushrooms", mushrooms);
+		PlayerPrefs.Save();
+	}
+	public void updatePotions(int delta)
+	{
+		PlayerPrefs.SetInt("potions", PlayerPrefs.GetInt("potions") + delta);
+		PlayerPrefs.Save();
+	}
+	
+	/// <summary>
+	/// Made on first use, once the database is in place, and kept so unlocks stay counted.
+	/// </summary>
+	AchievementsManager Achievements()
+	{
+		if(achMan == null)
+			achMan = new AchievementsManager();
+		return achMan;
+	}
+	public void checkAchievmentByName(string name, int count)
+	{
+		AchievementsInfo unlocked = Achievements().checkAchievementByName(name, count);
+		if(unlocked != null)
+			PresentAchievementBanner(unlocked.achievementID);
+	}
+	public void updateAchievements()
+	{
+		Achievements().updateDBAchievements();
 	}
 }

@@ -1,0 +1,78 @@
+// Stand-in for NGUI's input side (NGUI is outside code): taps (UICamera.Click, called by the host as
+// NGUI's camera would), UIButton, UIButtonMessage, UICheckbox with radio groups, and
+// UICheckboxControlledObject.
+using UnityEngine;
+
+public static class UICamera
+{
+	// Sends OnClick to an active object whose collider is on; returns whether it was delivered.
+	public static bool Click(GameObject go)
+	{
+		if (!go.activeInHierarchy || go.collider == null || !go.collider.enabled) return false;
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+}
+
+public class UIButton : MonoBehaviour
+{
+	public bool isEnabled { get { return collider.enabled; } set { collider.enabled = value; } }
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		if (target != null && !string.IsNullOrEmpty(functionName))
+			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+public class UICheckbox : MonoBehaviour
+{
+	public delegate void OnStateChange(bool state);
+	public OnStateChange onStateChange;
+	public bool startsChecked;
+	public bool mChecked;
+	public Transform radioButtonRoot;
+	public bool optionCanBeNone;
+
+	// Set before Start (the engine's started flag), the value also becomes the starting state.
+	public bool isChecked { get { return mChecked; } set { if (!started) startsChecked = value; Set(value); } }
+
+	void Start()
+	{
+		mChecked = !startsChecked;
+		Set(startsChecked);
+	}
+
+	void OnClick()
+	{
+		if (!enabled || (radioButtonRoot != null && mChecked && !optionCanBeNone)) return;
+		Set(!mChecked);
+	}
+
+	void Set(bool state)
+	{
+		if (mChecked == state) return;
+		mChecked = state;
+		if (state && radioButtonRoot != null)
+			foreach (UICheckbox other in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
+				if (other != this) other.Set(false);
+		if (onStateChange != null) onStateChange(state);
+		gameObject.SendMessage("OnActivate", state, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+public class UICheckboxControlledObject : MonoBehaviour
+{
+	public GameObject target;
+
+	void OnActivate(bool state)
+	{
+		target.SetActive(state);
+	}
+}
