@@ -40,8 +40,7 @@ public class UICheckbox : MonoBehaviour
 	public Transform radioButtonRoot;
 	public bool optionCanBeNone;
 
-	// Set before Start (the engine's started flag), the value also becomes the starting state.
-	public bool isChecked { get { return mChecked; } set { if (!started) startsChecked = value; Set(value); } }
+	public bool isChecked { get { return mChecked; } set { Set(value); } }
 
 	void Start()
 	{
@@ -55,8 +54,10 @@ public class UICheckbox : MonoBehaviour
 		Set(!mChecked);
 	}
 
+	// Set before Start (the engine's started flag), the state also becomes the starting state.
 	void Set(bool state)
 	{
+		if (!started) startsChecked = state;
 		if (mChecked == state) return;
 		mChecked = state;
 		if (state && radioButtonRoot != null)

@@ -28,7 +28,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public class AsyncOperation : YieldInstruction { public bool isDone => true; }
+	public class AsyncOperation : YieldInstruction { public bool isDone { get; internal set; } = true; }
 
 	public static class Engine
 	{
@@ -42,7 +42,11 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static int deferring;
-		static string pendingScene;
+		static string pendingScene, asyncScene;
+		static AsyncOperation loading;
+		static float loadingDone;
+		/// <summary>How long a scene takes to load in the background (LoadLevelAsync).</summary>
+		public static float LoadSeconds = 2f;
 		static float fixedClock;
 
 		/// <summary>Every line the stand-ins print (logs, sounds, links, calls) goes here.</summary>
@@ -54,6 +58,8 @@ namespace UnityEngine
 		public static readonly List<string> Sounds = new List<string>();
 		public static readonly List<string> AndroidCalls = new List<string>();
 		public static bool HasQuit { get; private set; }
+		/// <summary>The scene's root objects, inactive ones included.</summary>
+		public static IReadOnlyList<GameObject> Roots => roots.ToArray();
 
 		public static void Print(string line) => Output?.Invoke(line);
 
@@ -76,7 +82,7 @@ namespace UnityEngine
 		{
 			roots.Clear(); invokes.Clear(); coroutines.Clear(); starting.Clear(); doomed.Clear();
 			resources.Clear(); Sounds.Clear(); AndroidCalls.Clear();
-			pendingScene = null; HasQuit = false; fixedClock = 0; deferring = 0; MakingAssets = false;
+			pendingScene = null; loading = null; HasQuit = false; fixedClock = 0; deferring = 0; MakingAssets = false;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Application.loadedLevelName = "";
 		}
 
@@ -91,7 +97,19 @@ namespace UnityEngine
 			foreach (GameObject g in roots.ToArray()) ActivateTree(g);
 		}
 
-		internal static void RequestScene(string name) => pendingScene = name;
+		internal static void RequestScene(string name)
+		{
+			pendingScene = name;
+			loading = null;
+		}
+		internal static AsyncOperation RequestSceneAsync(string name)
+		{
+			loading = new AsyncOperation { isDone = false };
+			loadingDone = Time.realtimeSinceStartup + LoadSeconds;
+			pendingScene = null;
+			asyncScene = name;
+			return loading;
+		}
 
 		public static void Run(float seconds)
 		{
@@ -126,6 +144,12 @@ namespace UnityEngine
 			float now = Time.time;
 			foreach (var d in doomed.ToArray())
 				if (d.Value <= now) { doomed.Remove(d); DestroyNow(d.Key); }
+			if (pendingScene == null && loading != null && Time.realtimeSinceStartup >= loadingDone)
+			{
+				loading.isDone = true;
+				loading = null;
+				pendingScene = asyncScene;
+			}
 			if (pendingScene != null)
 			{
 				string name = pendingScene;

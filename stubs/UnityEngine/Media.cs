@@ -2,6 +2,7 @@
 // only, nothing is drawn or heard. Clips and sounds are art: blank placeholders with a name (and a
 // length for clips). What plays, at which time and speed, is kept so that the host can show it.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -30,7 +31,7 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 	}
 
-	public class Animation : Behaviour
+	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
 		[NonSerialized] Dictionary<string, AnimationState> states;
@@ -51,6 +52,7 @@ namespace UnityEngine
 			}
 		}
 
+		public IEnumerator GetEnumerator() => (states?.Values.ToList() ?? new List<AnimationState>()).GetEnumerator();
 		public bool isPlaying => states != null && states.Values.Any(s => s.enabled);
 		public bool IsPlaying(string name) => states != null && states.TryGetValue(name, out AnimationState s) && s.enabled;
 

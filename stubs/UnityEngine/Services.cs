@@ -81,7 +81,8 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; }
 
 		public static void LoadLevel(string name) => Engine.RequestScene(name);
-		public static AsyncOperation LoadLevelAsync(string name) { Engine.RequestScene(name); return new AsyncOperation(); }
+		// In the background: the scene loads LoadSeconds later (real time), at a frame's end.
+		public static AsyncOperation LoadLevelAsync(string name) => Engine.RequestSceneAsync(name);
 		public static void OpenURL(string url) => Engine.Print("open url: " + url);
 		public static void Quit() { Engine.Print("quit"); Engine.Quit(); }
 	}
