@@ -60,7 +60,7 @@ static class Scenes
 			"!ResetMessage{Confirm;Cancel};!ExitGameMessage{Quit};!FinalGameMessage;!Score[Animation]{Score{ScoreLabel[UILabel]}};" +
 			"!WorldDragger;!LevelsDragger;!Worlds[Animation]{WorldsPanel[UIDraggablePanel]{WorldsHolder[UIGrid]}};" +
 			"!Levels{WorldName[UILabel];LevelsPanel[Animation]{LevelsHolder1[UIGrid];LevelsHolder2[UIGrid]}};" +
-			"!Shop[Shop]{ShopItems[Animation]{HatsIconsHolder[UIGrid];MoustachesIconsHolder[UIGrid];AccessoriesIconsHolder[UIGrid]};" +
+			"Shop[Shop]{ShopItems[Animation]{HatsIconsHolder[UIGrid];MoustachesIconsHolder[UIGrid];AccessoriesIconsHolder[UIGrid]};" +
 			"Tabs{SkinsButton[Animation,UICheckbox];CustomButton[Animation,UICheckbox]}};" +
 			"!ShopMessage[ShopMessage]{price[UILabel];id[UILabel];Purchase;Cancel};!NotEnoughCoinsPopup{Purchase;DontPurchase};" +
 			"!ShopPopup{Pack3000;Pack8000;Restore;Cancel};!Loading;!Skins[ShopSkins]{Preview[UISprite]};" +
