@@ -75,7 +75,7 @@ namespace UnityEngine
 		{
 			string name = clip != null ? clip.name : "(no clip)";
 			Sounds.Add(name);
-			Print("sound: " + name);
+			Print(string.Format(System.Globalization.CultureInfo.InvariantCulture, "sound: {0} (volume {1}, pitch {2})", name, volume, pitch));
 		}
 
 		public static void Reset()
