@@ -132,7 +132,7 @@ static class GameScene
 		Place("Borders/Left", "Borders", new Vector3(-29, -0.5f, 0), new Vector3(1, 24, 1));
 		Place("Borders/Right", "Borders", new Vector3(4, -0.5f, 0), new Vector3(1, 24, 1));
 		Place("MapLimits", "MapLimits", new Vector3(-12.5f, -15, 0), new Vector3(40, 2, 1)).isTrigger = true;
-		foreach (GameObject root in Host.Roots()) Clips(root);
+		foreach (GameObject root in Engine.Roots) Clips(root);
 	}
 
 	static BoxCollider Place(string path, string tag, Vector3 position, Vector3 size)

@@ -7,7 +7,6 @@
 // It prints what the scripts log and what a player would see (scene loads, `show`).
 // Settings: --data DIR, --assets DIR, --screen WxH, --seed N (or HOST_DATA, HOST_ASSETS, HOST_SCREEN, HOST_SEED).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -80,9 +79,6 @@ public static class Host
 				: g.transform.Find(n)?.gameObject;
 		return g;
 	}
-
-	// Kept for host/GameScene.cs until it reads Engine.Roots.
-	internal static IEnumerable<GameObject> Roots() => Engine.Roots;
 
 	// The object at the path, made (as a scene root, then children) where missing.
 	static GameObject Place(string path)
