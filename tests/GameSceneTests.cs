@@ -354,8 +354,9 @@ public class GameSceneTests
 		Assert.NotNull(g.Obj(bullet));
 
 		GameObject ball = g.Get<BallLibrary>("BallLibrary").availableBalls[0].gameObject;
-		GameObject plus = (GameObject)Object.Instantiate(ball, At(14, 18).transform.position + Vector3.up * 2, Quaternion.identity);
-		GameObject minus = (GameObject)Object.Instantiate(ball, At(18, 18).transform.position + Vector3.up * 1.5f, Quaternion.identity);
+		GameObject plus = (GameObject)Object.Instantiate(ball), minus = (GameObject)Object.Instantiate(ball);
+		plus.transform.position = At(14, 18).transform.position + Vector3.up * 2;
+		minus.transform.position = At(18, 18).transform.position + Vector3.up * 1.5f;
 		plus.rigidbody.useGravity = minus.rigidbody.useGravity = false;
 		plus.rigidbody.velocity = new Vector3(0, -2, 0);
 		g.Do("wait 0.1");

@@ -1,23 +1,17 @@
 // Stand-in for NGUI's layout helpers and NGUITools (NGUI is outside code): UIGrid lays out its
-// active children in rows, UIDraggablePanel goes back to where it started, NGUITools plays sounds
+// active children in a row, UIDraggablePanel goes back to where it started, NGUITools plays sounds
 // through the engine and switches objects on and off.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public float cellWidth = 200f, cellHeight = 200f;
-	public int maxPerLine;
+	public float cellWidth = 200f;
 
 	public void Reposition()
 	{
 		int i = 0;
 		foreach (Transform t in transform)
-		{
-			if (!t.gameObject.activeSelf) continue;
-			int col = maxPerLine > 0 ? i % maxPerLine : i, row = maxPerLine > 0 ? i / maxPerLine : 0;
-			t.localPosition = new Vector3(col * cellWidth, -row * cellHeight, t.localPosition.z);
-			i++;
-		}
+			if (t.gameObject.activeSelf) t.localPosition = new Vector3(i++ * cellWidth, 0, t.localPosition.z);
 	}
 }
 

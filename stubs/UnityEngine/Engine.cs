@@ -46,7 +46,7 @@ namespace UnityEngine
 		static AsyncOperation loading;
 		static float loadingDone;
 		/// <summary>How long a scene takes to load in the background (LoadLevelAsync).</summary>
-		public static float LoadSeconds = 2f;
+		const float LoadSeconds = 2f;
 		static float fixedClock;
 
 		/// <summary>Every line the stand-ins print (logs, sounds, links, calls) goes here.</summary>

@@ -30,14 +30,6 @@ namespace UnityEngine
 		public override string ToString() => name;
 
 		public static Object Instantiate(Object original) => Engine.Clone(original);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Engine.Clone(original);
-			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
-		}
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if ((object)obj != null) Engine.QueueDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
@@ -183,7 +175,6 @@ namespace UnityEngine
 		internal bool awoken, started, startQueued, onEnableCalled;
 
 		public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -192,8 +183,6 @@ namespace UnityEngine
 			return routine is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
 		}
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class Transform : Component, IEnumerable

@@ -8,9 +8,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape, Return, Space, Backspace, Q, W, A, S, D, E, R, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, Escape, Q, W }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public struct Touch
 	{
@@ -34,20 +34,18 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly Queue<Action> frames = new Queue<Action>();
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static Touch[] current = new Touch[0];
 
 		public static bool GetKey(KeyCode key) => held.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 		public static int touchCount => current.Length;
 		public static Touch[] touches => current.ToArray();
-		public static Touch GetTouch(int index) => current[index];
 
 		// Host-only: a key held for one frame, released on the next.
 		public static void PressKey(KeyCode key)
 		{
-			frames.Enqueue(() => { held.Add(key); down.Add(key); });
+			frames.Enqueue(() => held.Add(key));
 			frames.Enqueue(() => { held.Remove(key); up.Add(key); });
 		}
 
@@ -60,7 +58,7 @@ namespace UnityEngine
 		}
 
 		internal static void BeginFrame() { if (frames.Count > 0) frames.Dequeue()(); }
-		internal static void EndFrame() { down.Clear(); up.Clear(); current = new Touch[0]; }
+		internal static void EndFrame() { up.Clear(); current = new Touch[0]; }
 		internal static void Reset() { frames.Clear(); held.Clear(); EndFrame(); }
 	}
 
@@ -113,7 +111,6 @@ namespace UnityEngine
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out int v) ? v : defaultValue;
 		public static void SetInt(string key, int value) => Values[key] = value;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void Save() => System.IO.File.WriteAllLines(File, Values.Select(p => p.Key + "\t" + p.Value));
 		internal static void Reset() => values = null;
 	}
@@ -121,14 +118,11 @@ namespace UnityEngine
 	public sealed class WWW : YieldInstruction, IDisposable
 	{
 		public readonly byte[] bytes;
-		public readonly string error;
-		public bool isDone => true;
 
 		public WWW(string url)
 		{
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			bytes = File.Exists(path) ? File.ReadAllBytes(path) : null;
-			error = bytes == null ? "File not found: " + path : null;
 		}
 		public void Dispose() { }
 	}
