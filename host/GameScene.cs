@@ -168,6 +168,6 @@ static class GameScene
 	static void Clips(GameObject root)
 	{
 		foreach (Animation a in root.GetComponentsInChildren<Animation>(true))
-			if (a.clip == null) Make.Animated(a.gameObject, ClipNames.TryGetValue(a.name, out string clip) ? clip : a.name + "Animation");
+			if (a.clip == null) a.clip = new AnimationClip { name = ClipNames.TryGetValue(a.name, out string clip) ? clip : a.name + "Animation" };
 	}
 }

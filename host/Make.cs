@@ -54,20 +54,7 @@ static class Make
 		return first;
 	}
 
-	// A descendant by a '/'-separated path of child names.
-	public static GameObject At(GameObject root, string path) => root.transform.Find(path).gameObject;
-	public static T At<T>(GameObject root, string path) where T : class => At(root, path).GetComponent<T>();
-
-	public static AnimationClip Clip(string name, float length = 1f) => new AnimationClip { name = name, length = length };
 	public static AudioClip Sound(string name) => new AudioClip { name = name };
-
-	// Gives the object an Animation whose default clip has this name (art is a blank placeholder).
-	public static Animation Animated(GameObject g, string clip)
-	{
-		Animation a = g.GetComponent<Animation>() ?? g.AddComponent<Animation>();
-		a.clip = Clip(clip);
-		return a;
-	}
 
 	// A scene file's references, given by name: each unset public field of the script that holds an
 	// object or a component gets the object of that name (case aside, a trailing "Go" of the field

@@ -1,6 +1,6 @@
 // Test helper: new Game() starts the program (Host.Start) on a fresh data dir with the bundled database
 // (a seed and a screen size may be given); Lines holds every printed line; Do(commands) runs host
-// commands; Obj(path) / Get<T>(path) find objects;
+// commands; Obj(path) / Get<T>(path) find objects, Label(path) reads a label's text;
 // Restart() quits and starts again on the same data; Dispose quits and deletes the data dir.
 using System;
 using System.Collections.Generic;
@@ -40,6 +40,7 @@ public sealed class Game : IDisposable
 
 	public GameObject Obj(string path) => Host.Resolve(path);
 	public T Get<T>(string path) where T : class => Obj(path).GetComponent<T>();
+	public string Label(string path) => Get<UILabel>(path).text;
 
 	// Quits, and closes the database as the end of the process would.
 	void End()

@@ -9,7 +9,6 @@ public class MenuTests
 
 	static Game AtMenu() => new Game().Do("wait 4.1");
 	static MainMenu Menu(Game g) => g.Get<MainMenu>("MainMenu");
-	static string Label(Game g, string path) => g.Get<UILabel>(path).text;
 
 	[Fact]
 	public void HomeShowsSoundBalanceCharacterMouthAndAnalytics()
@@ -18,7 +17,7 @@ public class MenuTests
 		PlayerPrefs.SetInt("mushrooms", 1234);
 		g.Do("wait 4.1");
 		Assert.Equal("Menu_Sound_On", g.Get<UISprite>(Music + "/Background").spriteName);
-		Assert.Equal("1234", Label(g, "Score/Score/ScoreLabel"));
+		Assert.Equal("1234", g.Label("Score/Score/ScoreLabel"));
 		Assert.True(g.Obj("Devi/Character").activeSelf);
 		Assert.False(g.Obj("Devi/Skins").activeSelf);
 		Assert.Single(g.Obj("Devi/Character/Mouths").transform.Cast<Transform>(), t => t.gameObject.activeSelf);
@@ -129,7 +128,7 @@ public class MenuTests
 
 		g.Do("tap SettingsPage/Credits/Button");
 		Assert.True(g.Obj("Credits").activeSelf);
-		Assert.Equal("Watch the credits", Label(g, "AchievementBanner(Clone)/Panel/Title"));
+		Assert.Equal("Watch the credits", g.Label("AchievementBanner(Clone)/Panel/Title"));
 		g.Do("tap BackButton", "wait 4.1");
 		Assert.False(g.Obj("Credits").activeSelf);
 		Assert.Null(g.Obj("AchievementBanner(Clone)"));
@@ -159,7 +158,7 @@ public class MenuTests
 		Assert.False(g.Obj("Levels").activeSelf);
 		g.Do("tap Worlds/WorldsPanel/WorldsHolder/\"World 1\"");
 		Assert.True(g.Obj("Levels").activeSelf);
-		Assert.Equal("World 1", Label(g, "Levels/WorldName"));
+		Assert.Equal("World 1", g.Label("Levels/WorldName"));
 		Assert.Equal(30, g.Obj(Levels1).transform.childCount + g.Obj("Levels/LevelsPanel/LevelsHolder2").transform.childCount);
 	}
 
@@ -192,7 +191,7 @@ public class MenuTests
 			Application.LoadLevel("Menu");
 			g.Do("wait 0.1");
 			Assert.True(g.Obj("Levels").activeSelf);
-			Assert.Equal(level == 45 ? "World 2" : "World 5", Label(g, "Levels/WorldName"));
+			Assert.Equal(level == 45 ? "World 2" : "World 5", g.Label("Levels/WorldName"));
 			Assert.Equal(3, Menu(g).CurrentPage);
 			Assert.False(GameManager.instance.BackFromInGame);
 			Assert.Equal(level == 150, g.Obj("FinalGameMessage").activeSelf);

@@ -7,7 +7,6 @@ public class ShopTests
 {
 	const string Hats = "Shop/ShopItems/HatsIconsHolder", Worn = "Devi/Character/HatsHolder";
 
-	static string Label(Game g, string path) => g.Get<UILabel>(path).text;
 	static bool On(Game g, string path) => g.Obj(path).activeSelf;
 	static bool Checked(Game g, string path) => g.Get<UICheckbox>(path).isChecked;
 
@@ -26,10 +25,10 @@ public class ShopTests
 		Assert.True(Checked(g, Hats + "/#0") && !On(g, Hats + "/#0/Owned"));
 		Assert.Equal(1f, g.Get<UISprite>(Hats + "/#0/SpriteParent/Sprite").color.r);
 		Assert.False(On(g, Worn + "/Cap"));
-		Assert.Equal("300", Label(g, Hats + "/#1/Price"));
+		Assert.Equal("300", g.Label(Hats + "/#1/Price"));
 		Assert.True(On(g, Hats + "/#1/mushroom"));
 		const string curly = "Shop/ShopItems/MoustachesIconsHolder/#0";
-		Assert.Equal(("owned", true, false), (Label(g, curly + "/Price"), On(g, curly + "/Owned"), On(g, curly + "/mushroom")));
+		Assert.Equal(("owned", true, false), (g.Label(curly + "/Price"), On(g, curly + "/Owned"), On(g, curly + "/mushroom")));
 		Assert.Equal(0.4f, g.Get<UISprite>(curly + "/SpriteParent/Sprite").color.r);
 		Assert.Equal(200 / 255f, g.Get<UISprite>("Devi/Character/AccessoriesHolder/Bow tie").color.r);
 		Assert.Equal(30 / 255f, g.Get<UISprite>("Shop/ShopItems/AccessoriesIconsHolder/#1/SpriteParent/Sprite").color.g);
@@ -56,9 +55,9 @@ public class ShopTests
 	public void LockedItemIsBoughtOnlyWithEnoughMushroomsOrCancelled()
 	{
 		using Game g = new Game().Do("wait 4.1", "tap LeftMenu/CustomizeButton", "tap " + Hats + "/#1");
-		Assert.Equal("Get it?", Label(g, Hats + "/#1/Price"));
+		Assert.Equal("Get it?", g.Label(Hats + "/#1/Price"));
 		Assert.True(On(g, "ShopMessage"));
-		Assert.Equal(("300", "2"), (Label(g, "ShopMessage/price"), Label(g, "ShopMessage/id")));
+		Assert.Equal(("300", "2"), (g.Label("ShopMessage/price"), g.Label("ShopMessage/id")));
 
 		g.Do("tap ShopMessage/Purchase");
 		Assert.True(On(g, "NotEnoughCoinsPopup"));
@@ -68,7 +67,7 @@ public class ShopTests
 		Assert.False(On(g, "ShopPopup") || On(g, "NotEnoughCoinsPopup"));
 		g.Do("tap ShopMessage/Cancel");
 		Assert.False(On(g, "ShopMessage") || Checked(g, Hats + "/#1"));
-		Assert.Equal("300", Label(g, Hats + "/#1/Price"));
+		Assert.Equal("300", g.Label(Hats + "/#1/Price"));
 		Assert.True(On(g, Hats + "/#1/mushroom"));
 		Assert.Equal(0, DatabaseGetter.getCharacterHats()[1].unlocked);
 
@@ -76,8 +75,8 @@ public class ShopTests
 		g.Do("tap " + Hats + "/#1", "tap ShopMessage/Purchase");
 		Assert.False(On(g, "ShopMessage") || On(g, "NotEnoughCoinsPopup"));
 		Assert.Equal(1, DatabaseGetter.getCharacterHats()[1].unlocked);
-		Assert.Equal((700, "700"), (GameManager.instance.mushrooms, Label(g, "Score/Score/ScoreLabel")));
-		Assert.Equal(("owned", 2), (Label(g, Hats + "/#1/Price"), PlayerPrefs.GetInt("CurrentHat")));
+		Assert.Equal((700, "700"), (GameManager.instance.mushrooms, g.Label("Score/Score/ScoreLabel")));
+		Assert.Equal(("owned", 2), (g.Label(Hats + "/#1/Price"), PlayerPrefs.GetInt("CurrentHat")));
 		Assert.True(On(g, Worn + "/Cap"));
 	}
 
@@ -94,8 +93,8 @@ public class ShopTests
 
 		g.Do("tap Skins/Shroom");
 		Assert.Equal(1, DatabaseGetter.getCharacterSkins().Single(s => s.name == "Shroom").unlocked);
-		Assert.Equal(("owned", true), (Label(g, "Skins/Shroom/Price"), On(g, "Skins/Shroom/Owned")));
-		Assert.Equal((0, "0"), (GameManager.instance.mushrooms, Label(g, "Score/Score/ScoreLabel")));
+		Assert.Equal(("owned", true), (g.Label("Skins/Shroom/Price"), On(g, "Skins/Shroom/Owned")));
+		Assert.Equal((0, "0"), (GameManager.instance.mushrooms, g.Label("Score/Score/ScoreLabel")));
 		g.Do("tap Skins/Slash");
 		Assert.True(On(g, "NotEnoughCoinsPopup"));
 		Assert.Equal(0, DatabaseGetter.getCharacterSkins().Single(s => s.name == "Slash").unlocked);

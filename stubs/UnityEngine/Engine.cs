@@ -63,7 +63,6 @@ namespace UnityEngine
 
 		public static void Print(string line) => Output?.Invoke(line);
 
-		public static GameObject Asset(string name) => new GameObject(name, true);
 		public static GameObject Child(GameObject parent, string name)
 		{
 			GameObject g = new GameObject(name, parent.asset);
@@ -71,11 +70,15 @@ namespace UnityEngine
 			return g;
 		}
 		public static void RegisterResource(string path, Object asset) => resources[path] = asset;
-		public static void PlaySound(AudioClip clip, float volume, float pitch)
+		public static void PlaySound(AudioClip clip, float volume, float pitch) =>
+			RecordSound(clip, string.Format(System.Globalization.CultureInfo.InvariantCulture, " (volume {0}, pitch {1})", volume, pitch));
+
+		// Records the clip's name in Sounds and prints it, with what is said of where or how it plays.
+		internal static void RecordSound(AudioClip clip, string detail)
 		{
 			string name = clip != null ? clip.name : "(no clip)";
 			Sounds.Add(name);
-			Print(string.Format(System.Globalization.CultureInfo.InvariantCulture, "sound: {0} (volume {1}, pitch {2})", name, volume, pitch));
+			Print("sound: " + name + detail);
 		}
 
 		public static void Reset()
@@ -193,7 +196,7 @@ namespace UnityEngine
 			foreach (Transform t in g.transform.children.ToArray()) Walk(t.gameObject, includeInactive, visit);
 		}
 
-		static List<GameObject> ActiveObjects()
+		internal static List<GameObject> ActiveObjects()
 		{
 			List<GameObject> all = new List<GameObject>();
 			foreach (GameObject root in roots.ToArray()) Walk(root, false, all.Add);

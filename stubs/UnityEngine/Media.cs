@@ -98,8 +98,7 @@ namespace UnityEngine
 		public void Play()
 		{
 			left = clip != null ? clip.length : 1f;
-			Engine.Sounds.Add(clip != null ? clip.name : "(no clip)");
-			Engine.Print("sound: " + (clip != null ? clip.name : "(no clip)") + " on " + name);
+			Engine.RecordSound(clip, " on " + name);
 		}
 		public void Stop() => left = 0;
 		internal void Advance(float dt) { if (!loop) left -= dt; }

@@ -108,16 +108,7 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public static GameObject Find(string name)
-		{
-			GameObject found = null;
-			foreach (GameObject root in Engine.roots.ToArray())
-			{
-				Engine.Walk(root, false, g => { if (found == null && g.name == name) found = g; });
-				if (found != null) break;
-			}
-			return found;
-		}
+		public static GameObject Find(string name) => Engine.ActiveObjects().FirstOrDefault(g => g.name == name);
 
 		public Animation animation => GetComponent<Animation>();
 		public AudioSource audio => GetComponent<AudioSource>();

@@ -101,13 +101,8 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-		static IEnumerable<Collider> Colliders()
-		{
-			List<Collider> all = new List<Collider>();
-			foreach (GameObject root in Engine.roots.ToArray())
-				Engine.Walk(root, false, g => all.AddRange(g.components.OfType<Collider>().Where(c => c.enabled)));
-			return all;
-		}
+		static IEnumerable<Collider> Colliders() =>
+			Engine.ActiveObjects().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) =>
 			Colliders().Where(c =>
