@@ -52,7 +52,9 @@ public class GameManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
+		AchievementsInfo unlocked = showingAchievement ? null : Achievements().CheckForAchievements();
+		if(unlocked != null)
+			PresentAchievementBanner(unlocked.achievementID);
 	}
 	
 	/// <summary>

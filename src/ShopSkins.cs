@@ -11,25 +11,41 @@ public class ShopSkins : MonoBehaviour {
 	public List<GameObject> slots = new List<GameObject>();
 
 	/// <summary>
-	/// Shows skin CurrentSkin of the list and keeps Devi in it (CurrentCharacter 1) until the
-	/// skins page is left.
+	/// Marks the skins the database holds as unlocked owned, shows skin CurrentSkin of the list and
+	/// keeps Devi in it (CurrentCharacter 1) only when that skin is owned.
 	/// </summary>
 	public void ChangeSkin()
 	{
-		string image = DatabaseGetter.getCharacterSkins()[PlayerPrefs.GetInt("CurrentSkin")].image;
+		List<CharacterSkinInfo> skins = DatabaseGetter.getCharacterSkins();
+		for (int slot = 0; slot < slots.Count; slot++)
+		{
+			if (skins[slot].unlocked == 1)
+			{
+				PurchaseSkin(slot);
+			}
+		}
+		string image = skins[PlayerPrefs.GetInt("CurrentSkin")].image;
 		UISprite deviSkin = Devi.transform.FindChild("Skins").transform.FindChild("SkinItem").gameObject.GetComponent<UISprite>();
 		SkinItem.spriteName = image;
 		SkinItem.MakePixelPerfect();
 		deviSkin.spriteName = image;
 		deviSkin.MakePixelPerfect();
-		PlayerPrefs.SetInt("CurrentCharacter", 1);
+		PlayerPrefs.SetInt("CurrentCharacter", skins[PlayerPrefs.GetInt("CurrentSkin")].unlocked);
 		PlayerPrefs.Save();
 	}
 
-	// Marked as the shop marks its owned items.
+	// Marked as the shop marks its owned items; a tap on an owned slot wears its skin.
 	public void PurchaseSkin(int slot)
 	{
 		slots[slot].transform.FindChild("Price").gameObject.GetComponent<UILabel>().text = "owned";
 		slots[slot].transform.FindChild("Owned").gameObject.SetActive(true);
+		slots[slot].GetComponent<UIButtonMessage>().target = this.gameObject;
+		slots[slot].GetComponent<UIButtonMessage>().functionName = "WearSkin";
+	}
+
+	void WearSkin(GameObject go)
+	{
+		PlayerPrefs.SetInt("CurrentSkin", slots.IndexOf(go));
+		ChangeSkin();
 	}
 }

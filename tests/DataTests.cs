@@ -142,6 +142,20 @@ public class DataTests
 	}
 
 	[Fact]
+	public void ACounterAchievementShowsOneBannerAndIsSavedOnHome()
+	{
+		using Game g = new Game();
+		PlayerPrefs.SetInt("Wood_Destroyed", 99);
+		g.Do("wait 4.1", "tap PlayButton", "tap Worlds/WorldsPanel/WorldsHolder/\"World 1\"", "tap Levels/LevelsPanel/LevelsHolder1/#0",
+			"wait 2.5", "send BlockMap/MapChunk0/Block1 Hit", "wait 0.1");
+		Assert.Equal("Destroy 100 wood blocks", g.Label("AchievementBanner(Clone)/Panel/Title"));
+		g.Do("wait 4", "send BlockMap/MapChunk0/Block2 Hit", "wait 0.5");
+		Assert.Null(GameObject.Find("AchievementBanner(Clone)"));
+		g.Do("key Escape", "wait 1", "tap PauseMenu/PauseHome", "wait 1.1");
+		Assert.Equal(1L, Read(Path.Combine(g.Data, "ParaDB.db"), "SELECT Unlocked FROM Achievements WHERE AchievementID = 11"));
+	}
+
+	[Fact]
 	public void LookUpsAnswerFromTheDatabase()
 	{
 		using Game g = new Game().Do("wait 0.1");

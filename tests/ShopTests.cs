@@ -81,27 +81,33 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void SkinsPageBuysASkinAndTheMenuKeepsTheChoice()
+	public void SkinsPageBuysASkinThatStaysOwnedAndIsWornOnlyWhenOwned()
 	{
 		using Game g = new Game();
-		PlayerPrefs.SetInt("mushrooms", 2000);
+		PlayerPrefs.SetInt("mushrooms", 3100);
 		PlayerPrefs.SetInt("CurrentSkin", 2);
-		g.Do("wait 4.1", "tap LeftMenu/CustomizeButton", "tap Shop/Tabs/SkinsButton", "wait 1");
+		const string open = "tap Shop/Tabs/SkinsButton", Egg = "Skins/Egg";
+		g.Do("wait 4.1", "tap LeftMenu/CustomizeButton", open, "wait 1");
 		string skin = DatabaseGetter.getCharacterSkins()[2].image;
 		Assert.True(On(g, "Skins") && On(g, "Devi/Skins") && !On(g, "Devi/Character"));
 		Assert.Equal((skin, skin), (g.Get<UISprite>("Skins/Preview").spriteName, g.Get<UISprite>("Devi/Skins/SkinItem").spriteName));
+		g.Do("key Escape", "wait 0.4");
+		Assert.True(On(g, "Devi/Character") && !On(g, "Devi/Skins"));
 
+		g.Do("tap LeftMenu/CustomizeButton", open, "wait 1", "tap " + Egg);
+		Assert.Equal(("owned", true), (g.Label(Egg + "/Price"), On(g, Egg + "/Owned")));
+		Assert.Equal((1600, "1600"), (GameManager.instance.mushrooms, g.Label("Score/Score/ScoreLabel")));
 		g.Do("tap Skins/Shroom");
-		Assert.Equal(1, DatabaseGetter.getCharacterSkins().Single(s => s.name == "Shroom").unlocked);
-		Assert.Equal(("owned", true), (g.Label("Skins/Shroom/Price"), On(g, "Skins/Shroom/Owned")));
-		Assert.Equal((0, "0"), (GameManager.instance.mushrooms, g.Label("Score/Score/ScoreLabel")));
-		g.Do("tap Skins/Slash");
 		Assert.True(On(g, "NotEnoughCoinsPopup"));
-		Assert.Equal(0, DatabaseGetter.getCharacterSkins().Single(s => s.name == "Slash").unlocked);
+		Assert.Equal(0, DatabaseGetter.getCharacterSkins().Single(s => s.name == "Shroom").unlocked);
 
 		g.Do("tap NotEnoughCoinsPopup/DontPurchase", "key Escape", "wait 0.4");
-		Assert.False(On(g, "Skins") || On(g, "Devi/Character"));
-		Assert.Equal(skin, g.Get<UISprite>("Devi/Skins/SkinItem").spriteName);
+		g.Restart().Do("wait 4.1", "tap LeftMenu/CustomizeButton", open, "wait 1");
+		Assert.Equal(("owned", true), (g.Label(Egg + "/Price"), On(g, Egg + "/Owned")));
+		g.Do("tap " + Egg, "key Escape", "wait 0.4");
+		Assert.Equal((1600, "skin_egg"), (GameManager.instance.mushrooms, g.Get<UISprite>("Skins/Preview").spriteName));
+		Assert.True(On(g, "Devi/Skins") && !On(g, "Devi/Character") && !On(g, "NotEnoughCoinsPopup"));
+		Assert.Equal("skin_egg", g.Get<UISprite>("Devi/Skins/SkinItem").spriteName);
 
 		g.Restart().Do("wait 4.1", "tap LeftMenu/CustomizeButton", "wait 0.6");
 		Assert.True(Checked(g, "Shop/Tabs/SkinsButton") && On(g, "Skins"));
