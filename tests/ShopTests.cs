@@ -86,7 +86,7 @@ public class ShopTests
 		using Game g = new Game();
 		PlayerPrefs.SetInt("mushrooms", 3100);
 		PlayerPrefs.SetInt("CurrentSkin", 2);
-		const string open = "tap Shop/Tabs/SkinsButton", Egg = "Skins/Egg";
+		const string open = "tap Shop/Tabs/SkinsButton", egg = "Skins/Egg";
 		g.Do("wait 4.1", "tap LeftMenu/CustomizeButton", open, "wait 1");
 		string skin = DatabaseGetter.getCharacterSkins()[2].image;
 		Assert.True(On(g, "Skins") && On(g, "Devi/Skins") && !On(g, "Devi/Character"));
@@ -94,8 +94,8 @@ public class ShopTests
 		g.Do("key Escape", "wait 0.4");
 		Assert.True(On(g, "Devi/Character") && !On(g, "Devi/Skins"));
 
-		g.Do("tap LeftMenu/CustomizeButton", open, "wait 1", "tap " + Egg);
-		Assert.Equal(("owned", true), (g.Label(Egg + "/Price"), On(g, Egg + "/Owned")));
+		g.Do("tap LeftMenu/CustomizeButton", open, "wait 1", "tap " + egg);
+		Assert.Equal(("owned", true), (g.Label(egg + "/Price"), On(g, egg + "/Owned")));
 		Assert.Equal((1600, "1600"), (GameManager.instance.mushrooms, g.Label("Score/Score/ScoreLabel")));
 		g.Do("tap Skins/Shroom");
 		Assert.True(On(g, "NotEnoughCoinsPopup"));
@@ -103,8 +103,8 @@ public class ShopTests
 
 		g.Do("tap NotEnoughCoinsPopup/DontPurchase", "key Escape", "wait 0.4");
 		g.Restart().Do("wait 4.1", "tap LeftMenu/CustomizeButton", open, "wait 1");
-		Assert.Equal(("owned", true), (g.Label(Egg + "/Price"), On(g, Egg + "/Owned")));
-		g.Do("tap " + Egg, "key Escape", "wait 0.4");
+		Assert.Equal(("owned", true), (g.Label(egg + "/Price"), On(g, egg + "/Owned")));
+		g.Do("tap " + egg, "key Escape", "wait 0.4");
 		Assert.Equal((1600, "skin_egg"), (GameManager.instance.mushrooms, g.Get<UISprite>("Skins/Preview").spriteName));
 		Assert.True(On(g, "Devi/Skins") && !On(g, "Devi/Character") && !On(g, "NotEnoughCoinsPopup"));
 		Assert.Equal("skin_egg", g.Get<UISprite>("Devi/Skins/SkinItem").spriteName);
