@@ -1,9 +1,9 @@
 // The game scene, built in code: only the objects and wiring that its scripts look up. Main paths:
 //   SQLiteManager; BlockLibrary; BlockMap/MapChunk0/<block> (cell (x,y) at world (x-28, 10-y)); BallLibrary;
-//   DevyHolder/Devy; "Main Camera"/Backgrounds/Parallax/HD/Background1..5|TimeShade, .../Low/TimeShade;
+//   DevyHolder/Devy; SphereSpawn; "Main Camera"/Backgrounds/Parallax/HD/Background1..5|TimeShade, .../Low/TimeShade;
 //   LevelLoader; UICenter/PauseButton; UIRight; LevelNumberLabel; TimerLabel; ScoreLabel;
 //   PauseMenu/MusicButton|PauseResume|PauseRestart|PauseHome; WinScreen/NextLevel|Retry; goLeft; goRight;
-//   TutorialParent; Tutorials; BlocksOptimizationGame; RandomSoundEffects; Borders/Top|Bottom|Left|Right; MapLimits
+//   TutorialParent/<tutorial>(Clone)/Button; BlocksOptimizationGame; RandomSoundEffects; Borders/Top|Bottom|Left|Right; MapLimits
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -74,6 +74,9 @@ static class GameScene
 		GameObject bullet = Make.Prefab("SpikeBullet[Rigidbody,BoxCollider,BulletCollision]");
 		bullet.rigidbody.useGravity = false;
 		Engine.RegisterResource("SpikeBullet", bullet);
+		GameObject tutorial = Make.Prefab("Tutorial1{Button[UIButtonMessage,BoxCollider]}");
+		tutorial.transform.Find("Button").GetComponent<UIButtonMessage>().functionName = "closeTutorial";
+		Engine.RegisterResource("Tutorials/Tutorial1", tutorial);
 		foreach (string clip in new[] { "blades", "FanAnimation", "lastgem" })
 			Engine.RegisterResource(clip, new AnimationClip { name = clip, wrapMode = WrapMode.Loop });
 	}
@@ -83,13 +86,13 @@ static class GameScene
 		string backgrounds = string.Concat(Enumerable.Range(1, 5).Select(i => $"Background{i}{{Front;Mid;Back}};"));
 		// SQLiteManager first and the camera before LevelLoader: their Starts run in this order.
 		Make.Tree(null, "SQLiteManager[SQLiteManager];BlockLibrary[BlockLibrary];BlockMap[BlockMap];BallLibrary[BallLibrary];" +
-			"DevyHolder[CameraShake]{Devy[DevilCharacterController,AudioSource,SphereCollider]};" +
+			"DevyHolder[CameraShake]{Devy[DevilCharacterController,AudioSource,SphereCollider,Rigidbody,SphereController]};SphereSpawn;" +
 			"Main Camera[Camera,SmoothFollow,TweenPosition,CameraController,CameraHueController,CC_HueJoe]{Backgrounds{Parallax{" +
 			$"HD{{{backgrounds}TimeShade[UISprite]}};Low{{TimeShade[UISprite]}}}}}}}};" +
 			"TimerLabel[UILabel,TimerLabelScript];ScoreLabel[UILabel,ScoreLabelScript];LevelNumberLabel[UILabel,LevelNumberLabel,Animation];" +
-			"UICenter[Animation]{PauseButton[UISprite,Animation]};UIRight[Animation];goLeft;goRight;" +
+			"UICenter[Animation]{PauseButton[UISprite,Animation]};UIRight[Animation];goLeft[BoxCollider];goRight[BoxCollider];" +
 			"!PauseMenu{MusicButton[UIImageButton,Animation]{Background[UISprite]};PauseResume[Animation];PauseRestart[Animation];PauseHome[Animation]};" +
-			"WinScreen[WinScreen]{NextLevel[UISprite];Retry[UISprite]};TutorialParent;Tutorials[Tutorials];" +
+			"!WinScreen[WinScreen]{NextLevel[UISprite];Retry[UISprite]};TutorialParent[Tutorials];" +
 			"BlocksOptimizationGame[BlocksOptimizationGame]{BlockAtlasReference[UIAtlas];NewBlockAtlas[UIAtlas];LowBlockAtlas[UIAtlas];" +
 			"WinScreenReference[UIAtlas];WinScreenHD[UIAtlas];WinScreenLowRes[UIAtlas]};RandomSoundEffects[RandomSoundEffects];" +
 			"Borders{Top[BoxCollider];Bottom[BoxCollider];Left[BoxCollider];Right[BoxCollider]};MapLimits[BoxCollider];LevelLoader[LevelLoader]");
@@ -102,6 +105,17 @@ static class GameScene
 		Host.Resolve("BallLibrary").GetComponent<BallLibrary>().availableBalls =
 			new[] { Make.Prefab("BasicBall[BallInfo,Rigidbody,SphereCollider]").GetComponent<BallInfo>() };
 		devy.GetComponent<DevilCharacterController>().WoodSound = Make.Sound("WoodSound");
+		// Devy rolls on the map's blocks, which don't hold a body here: no gravity. It respawns at level 1's start place.
+		devy.rigidbody.useGravity = false;
+		Host.Resolve("SphereSpawn").transform.position = new Vector3(-20, 0, 0);
+		devy.GetComponent<SphereController>().SphereSpawn = Host.Resolve("SphereSpawn");
+		// The side buttons move Devy while held.
+		foreach (string side in new[] { "Left", "Right" })
+			foreach ((UIButtonMessage.Trigger trigger, string function) in new[] { (UIButtonMessage.Trigger.OnPress, "Go"), (UIButtonMessage.Trigger.OnRelease, "Stop") })
+			{
+				UIButtonMessage m = Host.Resolve("go" + side).AddComponent<UIButtonMessage>();
+				(m.target, m.trigger, m.functionName) = (devy, trigger, function + side);
+			}
 
 		camera.transform.position = new Vector3(0, 0, -10);
 		SmoothFollow follow = camera.GetComponent<SmoothFollow>();

@@ -33,8 +33,6 @@ static class Scenes
 		GameObject banner = Make.Prefab("AchievementBanner[AchievementBanner]{Panel{Title[UILabel];Description[UILabel];Points[UILabel];" +
 			"!RedMushroom[UISprite];!OrangeMushroom[UISprite];!YellowMushroom[UISprite]}}");
 		Engine.RegisterResource("AchievementBanner", Make.Wire(banner.GetComponent<AchievementBanner>(), banner).gameObject);
-		GameObject tutorial = Make.Prefab("Tutorial1{Button[UIButtonMessage,BoxCollider]}");
-		Engine.RegisterResource("Tutorials/Tutorial1", tutorial);
 	}
 
 	static void Start()

@@ -1,8 +1,9 @@
 // The start: does the engine's part and no more. It builds each scene's objects in code (Scenes),
 // runs frames (60 a second of game time) from the first scene, and reads commands, one a line:
-//   wait S | tap PATH | key KEY | swipe DX | send PATH METHOD [ARG] | add PATH SCRIPT
+//   wait S | tap PATH | hold PATH S | key KEY | swipe DX | send PATH METHOD [ARG] | add PATH SCRIPT
 //   pause | resume | show PATH [all] | quit
-// tap, send and add are followed by the frame they happen in; key and swipe by two frames.
+// tap, send and add are followed by the frame they happen in; key and swipe by two frames; hold presses,
+// runs S seconds of frames, releases, and runs the release's frame.
 // A PATH is object names separated by '/', a name with spaces quoted ("Image Button"), or #N: a child by index.
 // It prints what the scripts log and what a player would see (scene loads, `show`).
 // Settings: --data DIR, --assets DIR, --screen WxH, --seed N (or HOST_DATA, HOST_ASSETS, HOST_SCREEN, HOST_SEED).
@@ -43,6 +44,13 @@ public static class Host
 			case "tap":
 				g = Resolve(w[1]);
 				if (g == null || !UICamera.Click(g)) Engine.Print("no tap: " + w[1]);
+				Engine.Step();
+				break;
+			case "hold":
+				g = Resolve(w[1]);
+				if (g == null || !UICamera.Press(g, true)) { Engine.Print("no press: " + w[1]); break; }
+				Engine.Run(float.Parse(w[2]));
+				UICamera.Press(g, false);
 				Engine.Step();
 				break;
 			case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); Engine.Run(2 / 60f); break;
@@ -96,7 +104,7 @@ public static class Host
 			.Where(m => m.Name == method && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault() ?? typeof(string);
 		if (t == typeof(GameObject)) return Resolve(text);
 		if (t == typeof(Collider)) return Resolve(text)?.collider;
-		if (t == typeof(Collision)) return new Collision(Resolve(text));
+		if (t == typeof(Collision)) return new Collision(g, Resolve(text));
 		return t == typeof(object) ? text : System.Convert.ChangeType(text.Trim('"'), t);
 	}
 

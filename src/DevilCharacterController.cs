@@ -20,6 +20,14 @@ public class DevilCharacterController : MonoBehaviour {
 		Time.timeScale = 1;
 	}
 
+	/// <summary>
+	/// A tutorial's button: the tutorial it belongs to closes.
+	/// </summary>
+	public void closeTutorial(GameObject button)
+	{
+		Destroy(button.transform.parent.gameObject);
+	}
+
 	public void PlayWoodSound()
 	{
 		audio.clip = WoodSound;

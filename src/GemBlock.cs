@@ -53,6 +53,7 @@ public class GemBlock : BlockInfo{
 			
 			//remove the current block and swap with the new block.
 			BlockUtilities.AddBlockToMap(map, newBlock, false, 0, false, x, y, 0, true, true);
+			GameObject.Find("LevelLoader").GetComponent<LevelLoader>().LevelFinished();
 		} else if (gemTaken)
 		{
 			string blockName = BlocksManager.ChangeName(name);

@@ -29,6 +29,7 @@ public class LevelLoader : MonoBehaviour {
 	public GameObject levelNumberLabel;
 	public GameObject goLeft;
 	public GameObject goRight;
+	public GameObject winScreen;
 	
 	
 	bool Music = true;
@@ -148,6 +149,9 @@ public class LevelLoader : MonoBehaviour {
 		}
 		
 		levelNumberLabel.GetComponent<LevelNumberLabel>().setNum();
+		TimerLabelScript timer = GameObject.Find("TimerLabel").GetComponent<TimerLabelScript>();
+		timer.InitBooleans();
+		timer.StartTimer(new LevelManager().getLevelTimeByID(GameManager.instance.currentLevel));
 	}
 
 	/// <summary>
@@ -187,8 +191,9 @@ public class LevelLoader : MonoBehaviour {
 	void Start(){
 		// The level is built on scene start through the same path as a restart.
 		restartLevel();
-		GameObject.Find("TimerLabel").GetComponent<TimerLabelScript>().StartTimer(new LevelManager().getLevelTimeByID(GameManager.instance.currentLevel));
 		maincamera.GetComponent<SmoothFollow>().levelStart();
+		foreach(TutorialInfo info in new TutorialManager().getTutorialByLevel(GameManager.instance.currentLevel))
+			TutorialParent.GetComponent<Tutorials>().openTutorial(info.tutorialName);
 		
 		// Makes the button show the stored sound setting and keeps Music in step with it.
 		if(GameManager.instance.GetAudioSettings() == false){
@@ -274,6 +279,20 @@ public class LevelLoader : MonoBehaviour {
 		StartCoroutine(UICenter.animation.Play("PauseUIAnimation",false,null));
 		StartCoroutine(UIRight.animation.Play("PauseUIAnimation",false,null));		
 	}
+
+	/// <summary>
+	/// The final gem is taken: the run is saved and the win screen shows.
+	/// </summary>
+	public void LevelFinished(){
+		Devil.GetComponent<DevilCharacterController>().CanPause = false;
+		TimerLabelScript timer = GameObject.Find("TimerLabel").GetComponent<TimerLabelScript>();
+		timer.PauseTimer();
+		HideAllUI();
+		int score = GameObject.Find("ScoreLabel").GetComponent<ScoreLabelScript>().totalScore;
+		DatabaseGetter.updateNumberStars(GameManager.instance.currentLevel, timer.timeLeft < 0 ? 0 : 1, 0, 0, score, score, Time.time - timer.startTime, 0);
+		GameManager.instance.updateAchievements();
+		winScreen.SetActive(true);
+	}
 	
 	public void ResumeGame(){
 		StartCoroutine(pauseButton.animation.Play("PauseElementAnimation",false,null));
@@ -289,6 +308,8 @@ public class LevelLoader : MonoBehaviour {
 		
 		
 		Time.timeScale = 1;
+		goLeft.SetActive(true);
+		goRight.SetActive(true);
 		
 		//Set the pauseButton back to pause
 		pauseButton.GetComponent<UIButtonMessage>().functionName = "PauseGame";

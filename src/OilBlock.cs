@@ -76,7 +76,7 @@ public class OilBlock : BlockInfo {
         {
             x++;
             Block rightBlock = BlockUtilities.GetBlockAt(map, x, y, 0);
-            if (rightBlock.gameObject.tag == "Oil")
+            if (rightBlock && rightBlock.gameObject.tag == "Oil")
             {
 
                 ConvertOilToFire(rightBlock.transform.GetComponent<OilBlock>().blockChild.transform.collider);
@@ -96,7 +96,7 @@ public class OilBlock : BlockInfo {
         {
             x--;
             Block leftBlock = BlockUtilities.GetBlockAt(map, x, y, 0);
-            if (leftBlock.gameObject.tag == "Oil")
+            if (leftBlock && leftBlock.gameObject.tag == "Oil")
             {
                 ConvertOilToFire(leftBlock.transform.GetComponent<OilBlock>().blockChild.transform.collider);
 

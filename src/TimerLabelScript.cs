@@ -122,7 +122,7 @@ public class TimerLabelScript : MonoBehaviour
         i_seconds = i_time % 60;
         s_timetext = string.Empty;
 
-        s_timetext = s_timetext + i_seconds.ToString();
+        s_timetext = s_timetext + i_time.ToString();
 
         if (fl_time_fp < 0)
         {

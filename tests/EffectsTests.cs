@@ -122,7 +122,7 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void BannersAndHelpersGoOnTimeFanTurnsAndTutorialOpens()
+	public void BannersAndHelpersGoOnTimeAndFanTurns()
 	{
 		using Game g = AtMenu();
 		g.Do("add Fx/Message MessageBanner", "add Fx/Boom Sounds3DDestroy", "send Fx/Boom Remove", "add Fx/Fan FanRotator");
@@ -150,14 +150,6 @@ public class EffectsTests
 		g.Do("wait 0.2");
 		Assert.True(banners.All(b => b == null));
 		Assert.False(GameManager.instance.showingAchievement);
-
-		g.Do("add Devy BoxCollider", "add Help Tutorials");
-		g.Obj("Help").transform.position = new Vector3(3, 4, 0);
-		g.Obj("Help").transform.localScale = new Vector3(2, 2, 2);
-		g.Do("send Help openTutorial Tutorial1");
-		Transform tutorial = g.Obj("Help/Tutorial1(Clone)").transform;
-		Assert.Equal((Vector3.zero, Vector3.one), (tutorial.localPosition, tutorial.localScale));
-		Assert.Same(g.Obj("Devy"), tutorial.Find("Button").GetComponent<UIButtonMessage>().target);
 		Clean(g);
 	}
 
@@ -183,35 +175,6 @@ public class EffectsTests
 			g.Do("add Cam CameraController");
 			Assert.Equal(size, g.Get<Camera>("Cam").orthographicSize);
 		}
-	}
-
-	[Fact]
-	public void SphereControllerPushesStopsDampsOnGroundAndRespawns()
-	{
-		using Game g = AtMenu().Do("add Ball Rigidbody", "add Ball SphereController", "add Floor BoxCollider", "add MapLimits BoxCollider", "add Spawn BoxCollider");
-		(g.Obj("Floor").tag, g.Obj("MapLimits").tag) = ("Ground", "MapLimits");
-		g.Obj("Spawn").transform.localPosition = new Vector3(2, 3, 0);
-		g.Get<SphereController>("Ball").SphereSpawn = g.Obj("Spawn");
-		Rigidbody ball = g.Get<Rigidbody>("Ball");
-
-		g.Do("send Ball GoRight", "wait 0.5");
-		Assert.Equal(3, ball.velocity.x, 3);
-		g.Do("send Ball StopRight", "wait 1");
-		Assert.InRange(ball.velocity.x, 0f, 0.05f);
-		Assert.InRange(ball.transform.position.x, 2f, 3f);
-
-		// Landing while moving keeps the sideways speed; once stopped it drops it, vertical kept.
-		g.Do("send Ball GoLeft", "send Ball OnCollisionEnter Floor");
-		Assert.Equal(-3, ball.velocity.x, 1);
-		g.Do("send Ball StopLeft", "send Ball OnCollisionEnter Floor");
-		Assert.InRange(ball.velocity.x, -0.1f, 0.1f);
-		Assert.True(ball.velocity.y < -10);
-
-		g.Do("send Ball OnTriggerEnter MapLimits");
-		Assert.Equal(2, ball.transform.position.x);
-		Assert.Equal(3, ball.transform.position.y, 1);
-		Assert.InRange(ball.velocity.magnitude, 0f, 0.2f);
-		Clean(g);
 	}
 
 	[Fact]

@@ -92,14 +92,16 @@ public class GameSceneTests
 		Assert.False(g.Obj("PauseMenu").activeSelf);
 		Assert.Equal(1, Time.timeScale);
 
-		// The sound button switches and is kept; retry reloads the same level.
+		// The sound button switches and is kept; once the level is won, retry reloads it.
 		g.Do("tap UICenter/PauseButton", "tap PauseMenu/MusicButton");
 		Assert.Equal("Menu_Sound_Off", g.Get<UISprite>("PauseMenu/MusicButton/Background").spriteName);
 		Assert.False(GameManager.instance.GetAudioSettings());
+		Send(g, 24, 5, "hit");
 		g.Do("tap WinScreen/Retry", "wait 2.1");
 		Assert.Equal(1, GameManager.instance.currentLevel);
 		Assert.Equal(2, g.Lines.Count(l => l == "scene: GameScene"));
 		Assert.Equal("Menu_Sound_Off", g.Get<UISprite>("PauseMenu/MusicButton/Background").spriteName);
+		Send(g, 24, 5, "hit");
 		g.Do("tap WinScreen/NextLevel", "wait 2.1");
 		Assert.Equal(2, GameManager.instance.currentLevel);
 		Assert.Equal("Block32", Name(28, 12));
@@ -119,7 +121,9 @@ public class GameSceneTests
 		Send(g, 16, 5, "Hit true");
 		Assert.Null(At(16, 5));
 		Assert.Equal(65, g.Get<TimerLabelScript>("TimerLabel").originalTime);
-		g.Do("wait 10");
+		g.Do("wait 0.1");
+		Assert.Equal("64", label.text);
+		g.Do("wait 9.9");
 		Assert.Equal("54", label.text);
 		g.Do("wait 48.5");
 		Assert.DoesNotContain("TimerClick", Engine.Sounds);
@@ -132,6 +136,10 @@ public class GameSceneTests
 		g.Do("wait 60");
 		Assert.Equal("-60", label.text);
 		Assert.Equal(5, Engine.Sounds.Count(s => s == "TimerClick"));
+		// A restart starts the level's time again, and its ticks.
+		g.Do("send LevelLoader restartLevel", "wait 55");
+		Assert.Equal("4", label.text);
+		Assert.Equal(7, Engine.Sounds.Count(s => s == "TimerClick"));
 	}
 
 	[Fact]
@@ -185,10 +193,11 @@ public class GameSceneTests
 		Transform box = Part(3, 2, "Oil/Sprite (oilcontainer)").transform;
 		Assert.Equal((0, 0.64f), (box.childCount, box.localScale.x));
 		Assert.Null(box.GetComponent<UISprite>());
+		// Fire spreads along the oil and stops at an empty cell.
 		g.Do("send LevelLoader restartLevel");
+		Map.SetBlockAt(6, 2, 0, null);
 		Send(g, 4, 2, "Hit true");
 		Assert.All(new[] { 3, 4, 5 }, x => Assert.Equal("Fire", At(x, 2).tag));
-		Assert.Equal("GroundBlock", At(6, 2).tag);
 
 		g.Obj("DevyHolder/Devy").transform.position = At(22, 2).transform.position + Vector3.up;
 		Send(g, 22, 2, "Hit true");
@@ -393,7 +402,72 @@ public class GameSceneTests
 		Assert.Equal(sounds + 1, g.Lines.Count(l => l == "sound: (no clip) on Sound"));
 		g.Do("wait 0.75");
 		Assert.False(falling.rigidbody.useGravity);
+		// The contact stopped it: back in its cell (row 11, y -1), it stays there.
+		g.Do("wait 1");
+		Assert.Equal(-1, falling.transform.position.y, 3);
 		Clean(g);
+	}
+
+	[Fact]
+	public void TheFinalGemEndsTheLevelSavesTheRunAndOpensTheWinScreen()
+	{
+		using Game g = new Game().Do("wait 4.1", "tap PlayButton", "tap Worlds/WorldsPanel/WorldsHolder/\"World 1\"",
+			"tap Levels/LevelsPanel/LevelsHolder1/#0", "wait 2.5", "tap WinScreen/NextLevel");
+		Assert.Contains("no tap: WinScreen/NextLevel", g.Lines);
+		Send(g, 4, 2, "Hit false");
+		Send(g, 24, 5, "hit");
+		Assert.True(g.Obj("WinScreen").activeSelf);
+		Assert.False(g.Get<DevilCharacterController>("DevyHolder/Devy").CanPause);
+		string time = g.Label("TimerLabel");
+		g.Do("wait 1.5");
+		Assert.Equal(time, g.Label("TimerLabel"));
+		LevelInfo level = new LevelManager().getLevelByID(1);
+		Assert.Equal((1, 3, 1), (level.time, level.score, new LevelManager().getLevelByID(2).unlocked));
+
+		// A weaker second run keeps the better one, and the level's 3 mushrooms count once.
+		g.Do("tap WinScreen/Retry", "wait 2.1");
+		Send(g, 24, 5, "hit");
+		Assert.Equal(3, new LevelManager().getLevelByID(1).score);
+		g.Do("key Escape", "tap PauseMenu/PauseHome", "wait 1.1");
+		Assert.Equal("3", g.Label("Score/Score/ScoreLabel"));
+		g.Do("tap Levels/LevelsPanel/LevelsHolder1/#1", "wait 2.5");
+		Assert.Equal((2, "GameScene"), (GameManager.instance.currentLevel, Application.loadedLevelName));
+		Clean(g);
+	}
+
+	[Fact]
+	public void SideButtonsMoveDevyWhileHeldAndTheMapLimitsPutItBack()
+	{
+		using Game g = InLevel();
+		Transform devy = g.Obj("DevyHolder/Devy").transform;
+		g.Do("hold goRight 1");
+		Assert.Equal(-17, devy.position.x, 0);
+		Assert.True(g.Obj("Main Camera").transform.position.x > -18);
+		g.Do("wait 1");
+		Assert.InRange(devy.rigidbody.velocity.x, 0f, 0.05f);
+		float x = devy.position.x;
+		g.Do("hold goLeft 0.5");
+		Assert.True(devy.position.x < x - 1);
+		g.Do("send DevyHolder/Devy OnTriggerEnter MapLimits");
+		Assert.Equal(new Vector3(-20, 0, 0), devy.position);
+		Assert.InRange(devy.rigidbody.velocity.magnitude, 0f, 0.2f);
+		g.Do("key Escape", "tap PauseMenu/PauseResume", "hold goRight 0.5");
+		Assert.True(devy.position.x > -19);
+		Clean(g);
+	}
+
+	[Fact]
+	public void TheLevelsTutorialOpensAndItsButtonClosesIt()
+	{
+		using (Game g = InLevel())
+		{
+			Transform parent = g.Obj("TutorialParent").transform;
+			Assert.Same(g.Obj("DevyHolder/Devy"), parent.Find("Tutorial1(Clone)/Button").GetComponent<UIButtonMessage>().target);
+			g.Do("tap TutorialParent/Tutorial1(Clone)/Button");
+			Assert.Equal(0, parent.childCount);
+		}
+		using (Game g = InLevel(2))
+			Assert.Equal(0, g.Obj("TutorialParent").transform.childCount);
 	}
 
 	[Fact]

@@ -6,10 +6,15 @@ using UnityEngine;
 public static class UICamera
 {
 	// Sends OnClick to an active object whose collider is on; returns whether it was delivered.
-	public static bool Click(GameObject go)
+	public static bool Click(GameObject go) => Send(go, "OnClick", null);
+
+	// A touch going down on an object or coming up (OnPress with true, then false).
+	public static bool Press(GameObject go, bool pressed) => Send(go, "OnPress", pressed);
+
+	static bool Send(GameObject go, string message, object value)
 	{
 		if (!go.activeInHierarchy || go.collider == null || !go.collider.enabled) return false;
-		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}
 }
@@ -21,10 +26,23 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
 	public GameObject target;
 	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
 
 	void OnClick()
+	{
+		if (trigger == Trigger.OnClick) Send();
+	}
+
+	void OnPress(bool isPressed)
+	{
+		if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send();
+	}
+
+	void Send()
 	{
 		if (target != null && !string.IsNullOrEmpty(functionName))
 			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);

@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics (Unity is not rebuilt): plain physics only. Rigidbodies move by
 // their velocity and gravity at each fixed step; OverlapSphere and Raycast look at the enabled
-// colliders present; there is no collision response: contacts are delivered by the host.
+// colliders present; contacts are delivered by the host, and a moving body stops at a fixed collider.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +16,8 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 		[NonSerialized] Vector3 pending;
+		// Where a contact with a fixed collider stopped it: gravity doesn't pull it on until it moves.
+		[NonSerialized] internal Vector3? restingAt;
 
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode)
@@ -45,7 +47,7 @@ namespace UnityEngine
 		{
 			if (isKinematic) { pending = Vector3.zero; return; }
 			velocity += pending * dt;
-			if (useGravity) velocity += Physics.gravity * dt;
+			if (useGravity && transform.position != restingAt) velocity += Physics.gravity * dt;
 			pending = Vector3.zero;
 			transform.position += velocity * dt;
 		}
@@ -90,8 +92,15 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		// Made by the host, which delivers contacts.
-		public Collision(GameObject other) { gameObject = other; }
+		// Made by the host, which delivers a contact of self with other: a body meeting a collider
+		// that has no body stops there, as a collision would stop it.
+		public Collision(GameObject self, GameObject other)
+		{
+			gameObject = other;
+			if (self.rigidbody == null || other.rigidbody != null || other.collider == null) return;
+			self.rigidbody.velocity = Vector3.zero;
+			self.rigidbody.restingAt = self.transform.position;
+		}
 		public GameObject gameObject { get; }
 		public Collider collider => gameObject.collider;
 		public Transform transform => gameObject.transform;
