@@ -24,13 +24,14 @@ public class ShopSkins : MonoBehaviour {
 				PurchaseSkin(slot);
 			}
 		}
-		string image = skins[PlayerPrefs.GetInt("CurrentSkin")].image;
+		CharacterSkinInfo shown = skins[PlayerPrefs.GetInt("CurrentSkin")];
+		string image = shown.image;
 		UISprite deviSkin = Devi.transform.FindChild("Skins").transform.FindChild("SkinItem").gameObject.GetComponent<UISprite>();
 		SkinItem.spriteName = image;
 		SkinItem.MakePixelPerfect();
 		deviSkin.spriteName = image;
 		deviSkin.MakePixelPerfect();
-		PlayerPrefs.SetInt("CurrentCharacter", skins[PlayerPrefs.GetInt("CurrentSkin")].unlocked);
+		PlayerPrefs.SetInt("CurrentCharacter", shown.unlocked);
 		PlayerPrefs.Save();
 	}
 
