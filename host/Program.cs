@@ -1,9 +1,10 @@
 // The start: does the engine's part and no more. It builds each scene's objects in code (Scenes),
 // runs frames (60 a second of game time) from the first scene, and reads commands, one a line:
-//   wait S | tap PATH | hold PATH S | key KEY | swipe DX | send PATH METHOD [ARG] | add PATH SCRIPT
+//   wait S | tap PATH | hold PATH S | key KEY [S] | swipe DX | send PATH METHOD [ARG] | add PATH SCRIPT
 //   pause | resume | show PATH [all] | quit
-// tap, send and add are followed by the frame they happen in; key and swipe by two frames; hold presses,
-// runs S seconds of frames, releases, and runs the release's frame.
+// tap, send and add are followed by the frame they happen in; key and swipe by two frames (key KEY S: the
+// key held S seconds of frames, then its release's frame); hold presses, runs S seconds of frames,
+// releases, and runs the release's frame.
 // A PATH is object names separated by '/', a name with spaces quoted ("Image Button"), or #N: a child by index.
 // It prints what the scripts log and what a player would see (scene loads, `show`).
 // Settings: --data DIR, --assets DIR, --screen WxH, --seed N (or HOST_DATA, HOST_ASSETS, HOST_SCREEN, HOST_SEED).
@@ -53,7 +54,11 @@ public static class Host
 				UICamera.Press(g, false);
 				Engine.Step();
 				break;
-			case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); Engine.Run(2 / 60f); break;
+			case "key":
+				int n = arg(2) == null ? 1 : Math.Max(1, (int)Math.Round(float.Parse(w[2]) * 60));
+				Input.PressKey(Enum.Parse<KeyCode>(w[1], true), n);
+				Engine.Run((n + 1) / 60f);
+				break;
 			case "swipe": Input.Swipe(float.Parse(w[1])); Engine.Run(2 / 60f); break;
 			case "send":
 				g = Resolve(w[1]);

@@ -34,18 +34,20 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly Queue<Action> frames = new Queue<Action>();
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static Touch[] current = new Touch[0];
 
 		public static bool GetKey(KeyCode key) => held.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 		public static int touchCount => current.Length;
 		public static Touch[] touches => current.ToArray();
 
-		// Host-only: a key held for one frame, released on the next.
-		public static void PressKey(KeyCode key)
+		// Host-only: a key held for some frames (one by default), released on the next.
+		public static void PressKey(KeyCode key, int heldFrames = 1)
 		{
-			frames.Enqueue(() => held.Add(key));
+			frames.Enqueue(() => { held.Add(key); down.Add(key); });
+			for (int n = 1; n < heldFrames; n++) frames.Enqueue(() => { });
 			frames.Enqueue(() => { held.Remove(key); up.Add(key); });
 		}
 
@@ -58,7 +60,7 @@ namespace UnityEngine
 		}
 
 		internal static void BeginFrame() { if (frames.Count > 0) frames.Dequeue()(); }
-		internal static void EndFrame() { up.Clear(); current = new Touch[0]; }
+		internal static void EndFrame() { down.Clear(); up.Clear(); current = new Touch[0]; }
 		internal static void Reset() { frames.Clear(); held.Clear(); EndFrame(); }
 	}
 
