@@ -714,7 +714,7 @@ public class MainMenu : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {   
             // Back on any inner page goes through BackButtonCall after 0.3 s, except while the
             // story is open. On the home page it shows the quit prompt.

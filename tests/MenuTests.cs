@@ -53,6 +53,8 @@ public class MenuTests
 		g.Do("tap BackButton");
 		Assert.Equal(2, m.CurrentPage);
 		Assert.True(g.Obj("Worlds").activeSelf && !g.Obj("Levels").activeSelf);
+		g.Do("tap Worlds/WorldsPanel/WorldsHolder/\"World 1\"", "key Escape 0.1", "wait 0.5");
+		Assert.Equal(2, m.CurrentPage);
 		g.Do("tap BackButton", "wait 1.5");
 		Assert.Equal(0, m.CurrentPage);
 		Assert.False(g.Obj("Worlds").activeSelf);
