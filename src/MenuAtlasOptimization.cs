@@ -32,9 +32,9 @@ public class MenuAtlasOptimization : MonoBehaviour {
 			ShopAtlasReference.replacement = ShopAtlas;
 		}
 		else{		    		
-			MenuAtlasReference.replacement = MenuAtlas;
-			WorldsAtlasReference.replacement = WorldsAtlas;
-			ShopAtlasReference.replacement = ShopAtlas;
+			MenuAtlasReference.replacement = LowMenuAtlas;
+			WorldsAtlasReference.replacement = LowWorldsAtlas;
+			ShopAtlasReference.replacement = LowShopAtlas;
 		}
 		
 	}

@@ -156,12 +156,13 @@ public class EffectsTests
 	[Fact]
 	public void AtlasesAndCameraSizeFollowTheScreen()
 	{
-		// Both the HD and the other branch choose the HD atlases; the scene camera sizes by aspect.
+		// The menu takes its Low atlases on a screen not above 960 wide (the game scene the HD ones on
+		// both); the scene camera sizes by aspect.
 		foreach ((int w, int h, float size) in new[] { (1024, 768, 7.4999995f), (960, 640, 6.6666665f) })
 		{
 			using Game g = AtMenu(w, h);
 			foreach (string a in new[] { "Menu", "Shop", "Worlds" })
-				Assert.Same(g.Get<UIAtlas>("Atlases/" + a + "Atlas"), g.Get<UIAtlas>("Atlases/" + a + "AtlasReference").replacement);
+				Assert.Same(g.Get<UIAtlas>("Atlases/" + (w > 960 ? "" : "Low") + a + "Atlas"), g.Get<UIAtlas>("Atlases/" + a + "AtlasReference").replacement);
 			InLevel(g);
 			Assert.Same(g.Get<UIAtlas>("BlocksOptimizationGame/NewBlockAtlas"), g.Get<UIAtlas>("BlocksOptimizationGame/BlockAtlasReference").replacement);
 			Assert.Same(g.Get<UIAtlas>("BlocksOptimizationGame/WinScreenHD"), g.Get<UIAtlas>("BlocksOptimizationGame/WinScreenReference").replacement);
