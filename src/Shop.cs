@@ -111,9 +111,8 @@ public class Shop : MonoBehaviour
             if (Hats[index].unlocked == 1)
             {
                 item.transform.FindChild("mushroom").gameObject.SetActive(false);
-                // This sets world position rather than local position, unlike the purchase path,
-                // which moves the same label by localPosition.
-                item.transform.FindChild("Price").transform.position = new Vector3(58, -104, 0);
+                // Placed beside the icon by localPosition, as the purchase path moves the same label.
+                item.transform.FindChild("Price").transform.localPosition = new Vector3(58, -104, 0);
                 item.transform.FindChild("Price").transform.localScale = new Vector3(48, 48, 1);
                 item.transform.FindChild("Price").gameObject.GetComponent<UILabel>().text = "owned";
                 item.transform.FindChild("Owned").gameObject.SetActive(true);
@@ -196,7 +195,7 @@ public class Shop : MonoBehaviour
             if (Moustaches[index].unlocked == 1)
             {
                 item.transform.FindChild("mushroom").gameObject.SetActive(false);
-                item.transform.FindChild("Price").transform.position = new Vector3(58, -104, 0);
+                item.transform.FindChild("Price").transform.localPosition = new Vector3(58, -104, 0);
                 item.transform.FindChild("Price").transform.localScale = new Vector3(48, 48, 1);
                 item.transform.FindChild("Price").gameObject.GetComponent<UILabel>().text = "owned";
                 item.transform.FindChild("Owned").gameObject.SetActive(true);
@@ -279,7 +278,7 @@ public class Shop : MonoBehaviour
             if (Accessories[index].unlocked == 1)
             {
                 item.transform.FindChild("mushroom").gameObject.SetActive(false);
-                item.transform.FindChild("Price").transform.position = new Vector3(58, -104, 0);
+                item.transform.FindChild("Price").transform.localPosition = new Vector3(58, -104, 0);
                 item.transform.FindChild("Price").transform.localScale = new Vector3(48, 48, 1);
                 item.transform.FindChild("Price").gameObject.GetComponent<UILabel>().text = "owned";
                 item.transform.FindChild("Owned").gameObject.SetActive(true);
