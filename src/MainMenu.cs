@@ -357,7 +357,7 @@ public class MainMenu : MonoBehaviour
             PlayAnimation(BackButton, "Menu_BackButtonOut", true);
             PlayAnimation(SkinsButton, "Shop_Checkbox", true);
             PlayAnimation(CustomButton, "Shop_Checkbox", true);
-            CanNavigate = true;
+            CanNavigate = false;
 
             // The saved character and skin are reloaded, since choices made inside the shop are
             // stored in PlayerPrefs, and the page flag is saved to match.

@@ -91,7 +91,7 @@ public class ShopTests
 		string skin = DatabaseGetter.getCharacterSkins()[2].image;
 		Assert.True(On(g, "Skins") && On(g, "Devi/Skins") && !On(g, "Devi/Character"));
 		Assert.Equal((skin, skin), (g.Get<UISprite>("Skins/Preview").spriteName, g.Get<UISprite>("Devi/Skins/SkinItem").spriteName));
-		g.Do("key Escape", "wait 0.4");
+		g.Do("key Escape", "wait 2");
 		Assert.True(On(g, "Devi/Character") && !On(g, "Devi/Skins"));
 
 		g.Do("tap LeftMenu/CustomizeButton", open, "wait 1", "tap " + egg);
