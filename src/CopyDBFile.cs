@@ -82,7 +82,6 @@ public class CopyDBFile : MonoBehaviour
 					{
 						
 						currentQr = new SQLiteQuery(db, "SELECT * FROM CharacterItems;");
-						currentQr = new SQLiteQuery(db, "SELECT * FROM CharacterItems;");
 						while(currentQr.Step())
 						{
 							// OR IGNORE skips rows that would break a constraint. Ids with no
@@ -152,6 +151,10 @@ public class CopyDBFile : MonoBehaviour
 						File.Delete(filename);
 						File.Move(tempFilename, filename);
 						db.Open(filename);
+					}
+					else
+					{
+						tempDb.Close();
 					}
 				}
 			}
