@@ -44,7 +44,8 @@ public class SQLiteManager : MonoBehaviour
             
             log = log + "asset path is: " + url;
             WWW www = new WWW(url);
-            Download(www);
+            // Start waits for the whole file: LevelLoader builds the level from the libraries in this frame.
+            while (!www.isDone) { }
             bytes = www.bytes;
         
 	    
@@ -219,6 +220,7 @@ public class SQLiteManager : MonoBehaviour
 
             
 		    qr.Release();
+			db.Close();
 
 			Debug.Log (log);
 		}

@@ -120,6 +120,8 @@ namespace UnityEngine
 	public sealed class WWW : YieldInstruction, IDisposable
 	{
 		public readonly byte[] bytes;
+		// The file is read whole in the constructor, so the request is done at once.
+		public bool isDone => true;
 
 		public WWW(string url)
 		{
