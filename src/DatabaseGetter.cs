@@ -60,7 +60,9 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Settings;");
             while (q.Step())
             {
-                return (q.GetInteger("Sound")==1);
+                bool sound = (q.GetInteger("Sound")==1);
+                q.Release();
+                return sound;
             }
             q.Release();
         }
@@ -83,7 +85,9 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Settings;");
             while (q.Step())
             {
-                return (q.GetInteger("ControlType"));
+                int controlType = (q.GetInteger("ControlType"));
+                q.Release();
+                return controlType;
             }
             q.Release();
         }
@@ -107,7 +111,9 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Settings;");
             while (q.Step())
             {
-                return (q.GetString("Language"));
+                string language = (q.GetString("Language"));
+                q.Release();
+                return language;
             }
             q.Release();
         }
@@ -262,8 +268,11 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Achievements WHERE AchievementID='" + achievementID + "';");
             while (q.Step())
             {
-                return q.GetInteger("Unlocked");
+                int unlocked = q.GetInteger("Unlocked");
+                q.Release();
+                return unlocked;
             }
+            q.Release();
         }
         catch
         {
@@ -285,8 +294,11 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Achievements WHERE AchievementID='" + achievementID + "';");
             while (q.Step())
             {
-                return q.GetString("AfterDescription");
+                string text = q.GetString("AfterDescription");
+                q.Release();
+                return text;
             }
+            q.Release();
         }
         catch
         {
@@ -304,8 +316,11 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Achievements WHERE AchievementID='" + achievementID + "';");
             while (q.Step())
             {
-                return q.GetString("IconName");
+                string icon = q.GetString("IconName");
+                q.Release();
+                return icon;
             }
+            q.Release();
         }
         catch
         {
@@ -323,8 +338,11 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Achievements WHERE AchievementID='" + achievementID + "';");
             while (q.Step())
             {
-                return q.GetString("GameCenterID");
+                string gcID = q.GetString("GameCenterID");
+                q.Release();
+                return gcID;
             }
+            q.Release();
         }
         catch
         {
@@ -342,8 +360,11 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Achievements WHERE AchievementID='" + achievementID + "';");
             while (q.Step())
             {
-                return q.GetString("AndroidID");
+                string androidID = q.GetString("AndroidID");
+                q.Release();
+                return androidID;
             }
+            q.Release();
         }
         catch
         {
@@ -620,8 +641,11 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Levels WHERE LevelID='" + levelID + "';");
             while (q.Step())
             {
-                return q.GetInteger("Unlocked");
+                int unlocked = q.GetInteger("Unlocked");
+                q.Release();
+                return unlocked;
             }
+            q.Release();
         }
         catch
         {
@@ -638,8 +662,11 @@ public class DatabaseGetter{
             SQLiteQuery q = new SQLiteQuery(dbRe, "SELECT * FROM Levels WHERE LevelID='" + levelID + "';");
             while (q.Step())
             {
-                return q.GetInteger("Stars");
+                int stars = q.GetInteger("Stars");
+                q.Release();
+                return stars;
             }
+            q.Release();
         }
         catch
         {
