@@ -549,10 +549,10 @@ public class DatabaseGetter{
                 {
                     int nextWorldId = (levelID / 30) + 1;
 
-                    // The PlayerPrefs "world" counter goes up by one per world-closing save,
-                    // independent of nextWorldId, so replaying level 30 raises it again.
+                    // The PlayerPrefs "world" counter keeps the most worlds closed so far (level 30
+                    // closes world 1), so replaying level 30 does not raise it again.
                     int currentWorld = PlayerPrefs.GetInt("world");
-                    currentWorld++;
+                    currentWorld = System.Math.Max(currentWorld, levelID / 30);
                     PlayerPrefs.SetInt("world", currentWorld);
                     GameManager.instance.checkAchievmentByName("world", currentWorld);
                     q = new SQLiteQuery(dbRe, "UPDATE World SET Unlocked = '1' WHERE WorldID='" + nextWorldId + "'");

@@ -95,6 +95,8 @@ public class DataTests
 		Assert.Equal(1, DatabaseGetter.isLevelUnlocked(31));
 		Assert.Equal(1, new WorldManager().getWorldByID(2).Unlocked);
 		DatabaseGetter.updateNumberStars(150, 0, 0, 0, 0, 0, 10f, 0);
+		// Replaying level 30 closes no further world.
+		DatabaseGetter.updateNumberStars(30, 0, 0, 0, 0, 0, 10f, 0);
 		Assert.Equal(0, DatabaseGetter.isLevelUnlocked(151));
 		Assert.Equal(1, PlayerPrefs.GetInt("world"));
 
