@@ -129,10 +129,6 @@ static class GameScene
 		Host.Resolve("PauseMenu/MusicButton/Background").GetComponent<UISprite>().spriteName = "Menu_Sound_On";
 		Make.Buttons(loader.gameObject, "UICenter/PauseButton=PauseGame", "PauseMenu/MusicButton=MusicButtonCall", "PauseMenu/PauseResume=ResumeGame",
 			"PauseMenu/PauseRestart=restartLevel", "PauseMenu/PauseHome=HomeButton", "WinScreen/NextLevel=nextLevel", "WinScreen/Retry=GoRestart");
-		// The restart button also resumes: restartLevel alone leaves time stopped and the pause button hidden.
-		UIButtonMessage resume = Host.Resolve("PauseMenu/PauseRestart").AddComponent<UIButtonMessage>();
-		resume.target = loader.gameObject;
-		resume.functionName = "ResumeGame";
 		Host.Resolve("TimerLabel").GetComponent<TimerLabelScript>().TimerClick = Make.Sound("TimerClick");
 		Make.Wire(Host.Resolve("BlocksOptimizationGame").GetComponent<BlocksOptimizationGame>(), Host.Resolve("BlocksOptimizationGame"));
 		RandomSoundEffects effects = Host.Resolve("RandomSoundEffects").GetComponent<RandomSoundEffects>();

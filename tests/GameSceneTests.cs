@@ -91,6 +91,7 @@ public class GameSceneTests
 		Assert.Equal("Block8", Name(3, 2));
 		Assert.False(g.Obj("PauseMenu").activeSelf);
 		Assert.Equal(1, Time.timeScale);
+		Assert.True(g.Obj("goLeft").activeSelf && g.Get<Animation>("UICenter/PauseButton")["PauseElementAnimation"].time > 0);
 
 		// The sound button switches and is kept; once the level is won, retry reloads it.
 		g.Do("tap UICenter/PauseButton", "tap PauseMenu/MusicButton");
