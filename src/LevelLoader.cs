@@ -215,9 +215,9 @@ public class LevelLoader : MonoBehaviour {
 	}
 	
 	void Update(){
-		// Escape is the Android back key. GetKey is true on every frame it is held, so this runs
-		// once per frame while the key is down.
-		if(Input.GetKey(KeyCode.Escape)){
+		// Escape is the Android back key. GetKeyDown is true only on the frame it goes down, so a
+		// held key pauses once.
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			PauseGame();
 		}
 		
