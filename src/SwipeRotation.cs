@@ -22,10 +22,10 @@ public class SwipeRotation : MonoBehaviour
     {
         if(Input.GetKeyUp(KeyCode.Q))
         {
-            // The tween starts from the current angles, so each turn adds to wherever the object
-            // is now. Q turns +90, W turns -90.
+            // The tween starts from the current angles; a turn adds to where the running turn ends,
+            // or else to where the object is now. Q turns +90, W turns -90.
             tweenRotation.from = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y,transform.eulerAngles.z);
-            tweenRotation.to = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y + 90,transform.eulerAngles.z);
+            tweenRotation.to = new Vector3(transform.eulerAngles.x,(tweenRotation.enabled ? tweenRotation.to : transform.eulerAngles).y + 90,transform.eulerAngles.z);
             // Reset rewinds the tween, so enabling it plays from 'from' again instead of staying
             // at its end.
             tweenRotation.Reset();
@@ -33,7 +33,7 @@ public class SwipeRotation : MonoBehaviour
         }
         if(Input.GetKeyUp(KeyCode.W)){
             tweenRotation.from = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y,transform.eulerAngles.z);
-            tweenRotation.to = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y - 90,transform.eulerAngles.z);
+            tweenRotation.to = new Vector3(transform.eulerAngles.x,(tweenRotation.enabled ? tweenRotation.to : transform.eulerAngles).y - 90,transform.eulerAngles.z);
             tweenRotation.Reset();
             tweenRotation.enabled = true;
         }
@@ -100,12 +100,12 @@ public class SwipeRotation : MonoBehaviour
                             // else branch and turns +90.
                             if(lastSwipe == SwipeDirection.Right){
                                 tweenRotation.from = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y,transform.eulerAngles.z);
-                                tweenRotation.to = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y - 90,transform.eulerAngles.z);
+                                tweenRotation.to = new Vector3(transform.eulerAngles.x,(tweenRotation.enabled ? tweenRotation.to : transform.eulerAngles).y - 90,transform.eulerAngles.z);
                                 tweenRotation.Reset();
                                 tweenRotation.enabled = true;
                             }else{
                                 tweenRotation.from = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y,transform.eulerAngles.z);
-                                tweenRotation.to = new Vector3(transform.eulerAngles.x,transform.eulerAngles.y + 90,transform.eulerAngles.z);
+                                tweenRotation.to = new Vector3(transform.eulerAngles.x,(tweenRotation.enabled ? tweenRotation.to : transform.eulerAngles).y + 90,transform.eulerAngles.z);
                                 tweenRotation.Reset();
                                 tweenRotation.enabled = true;
                             }

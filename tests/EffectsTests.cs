@@ -188,6 +188,8 @@ public class EffectsTests
 		Assert.Equal(new[] { 90f, 180f, 90f, 0f, 90f, 90f }, new[] { "key Q", "key Q", "key W", "swipe 100", "swipe -100", "swipe 4" }.Select(Turn).ToArray());
 		g.Do("key Q", "wait 0.5");
 		Assert.InRange(t.eulerAngles.y, 130f, 140f);
+		// A turn during a turn goes on from where the running one ends.
+		Assert.Equal(270f, Turn("key Q"));
 		Clean(g);
 	}
 }
