@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Linq;
 using Community.CsharpSqlite.SQLiteClient;
 using DopplerInteractive.TidyTileMapper.Utilities;
 //Manages loading and setting up a level
@@ -50,9 +51,9 @@ public class LevelLoader : MonoBehaviour {
 		BlockMap bMap = GameObject.Find("BlockLibrary").gameObject.GetComponent<BlockLibrary>().map;
 		int bChildren = bMap.transform.GetChildCount();
 
-		// DestroyImmediate detaches children from the transform being iterated, so one pass can
-		// step past a sibling.
-		foreach(Transform layer in bMap.transform){
+		// DestroyImmediate detaches children from the transform, so the loop walks a copy of the
+		// layer list.
+		foreach(Transform layer in bMap.transform.Cast<Transform>().ToArray()){
 			if(layer.gameObject.tag == "Devil")
 				continue;
 
@@ -113,7 +114,7 @@ public class LevelLoader : MonoBehaviour {
 			goRight.SetActive(true);
 		}
 		
-		// Repeated because a single pass can leave layers or blocks behind; each pass clears more
+		// Repeated because a single pass can leave blocks behind; each pass clears more
 		// of what the earlier ones skipped.
 		cleanMap ();
 		cleanMap ();

@@ -31,8 +31,8 @@ public class SphereController : MonoBehaviour
 	}
 
 	void StopRight(){
-		// Either Stop clears isMoving, even if the other direction is still held.
-		isMoving = false;
+		// Still moving while the other direction is held.
+		isMoving = LeftIsPressed;
 		RightIsPressed = false;
 	}
 
@@ -43,7 +43,7 @@ public class SphereController : MonoBehaviour
 	}
 
 	void StopLeft(){
-		isMoving = false;
+		isMoving = RightIsPressed;
 		LeftIsPressed = false;
 	}
 
