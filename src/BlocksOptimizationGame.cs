@@ -21,8 +21,8 @@ public class BlocksOptimizationGame : MonoBehaviour {
 			WinScreenReference.replacement = WinScreenHD;
 		}
 		else{		    		
-			BlockAtlasReference.replacement = NewBlockAtlas;
-			WinScreenReference.replacement = WinScreenHD;
+			BlockAtlasReference.replacement = LowBlockAtlas;
+			WinScreenReference.replacement = WinScreenLowRes;
 		}
 	}
 	

@@ -156,16 +156,16 @@ public class EffectsTests
 	[Fact]
 	public void AtlasesAndCameraSizeFollowTheScreen()
 	{
-		// The menu takes its Low atlases on a screen not above 960 wide (the game scene the HD ones on
-		// both); the scene camera sizes by aspect.
+		// Menu and game scene take their Low atlases on a screen not above 960 wide; the scene camera
+		// sizes by aspect.
 		foreach ((int w, int h, float size) in new[] { (1024, 768, 7.4999995f), (960, 640, 6.6666665f) })
 		{
 			using Game g = AtMenu(w, h);
 			foreach (string a in new[] { "Menu", "Shop", "Worlds" })
 				Assert.Same(g.Get<UIAtlas>("Atlases/" + (w > 960 ? "" : "Low") + a + "Atlas"), g.Get<UIAtlas>("Atlases/" + a + "AtlasReference").replacement);
 			InLevel(g);
-			Assert.Same(g.Get<UIAtlas>("BlocksOptimizationGame/NewBlockAtlas"), g.Get<UIAtlas>("BlocksOptimizationGame/BlockAtlasReference").replacement);
-			Assert.Same(g.Get<UIAtlas>("BlocksOptimizationGame/WinScreenHD"), g.Get<UIAtlas>("BlocksOptimizationGame/WinScreenReference").replacement);
+			Assert.Same(g.Get<UIAtlas>("BlocksOptimizationGame/" + (w > 960 ? "NewBlockAtlas" : "LowBlockAtlas")), g.Get<UIAtlas>("BlocksOptimizationGame/BlockAtlasReference").replacement);
+			Assert.Same(g.Get<UIAtlas>("BlocksOptimizationGame/" + (w > 960 ? "WinScreenHD" : "WinScreenLowRes")), g.Get<UIAtlas>("BlocksOptimizationGame/WinScreenReference").replacement);
 			Assert.Equal(size, g.Get<Camera>("Main Camera").orthographicSize);
 		}
 		// The other codes: 16 (1.6, 1.67), 17 (1.77, 1.78), and 0 keeps the editor's size.
