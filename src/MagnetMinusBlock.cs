@@ -67,6 +67,7 @@ public class MagnetMinusBlock : BlockInfo {
 					hit.rigidbody.AddForce(orbitState.velocity, ForceMode.VelocityChange);
 					oldBall = hit.gameObject;
 					enteredOrbit = true;
+					StopCoroutine("Orbit");
 					StartCoroutine("Orbit", hit);
 					// Returns after the first capture, so at most one ball is captured per frame.
 					return;

@@ -11,8 +11,8 @@ public class MagnetPlusBlock : BlockInfo {
 
     }
 
-    // Update is called once per frame
-    void Update()
+    // Called at each fixed physics step, so the push doesn't grow with the frame rate
+    void FixedUpdate()
     {
         Vector3 explosionPos = transform.position;
         Collider[] colliders = Physics.OverlapSphere(explosionPos, radius);

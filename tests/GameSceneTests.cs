@@ -374,6 +374,26 @@ public class GameSceneTests
 		Assert.NotEqual(0, minus.rigidbody.velocity.x);
 		g.Do("wait 0.5");
 		Assert.InRange((minus.transform.position - At(18, 18).transform.position).magnitude, 0.5f, 2.5f);
+		// A second ball captured by the minus magnet: the first one, now out of reach, is pulled no more.
+		GameObject second = (GameObject)Object.Instantiate(ball);
+		second.rigidbody.useGravity = false;
+		second.transform.position = At(18, 18).transform.position + Vector3.down * 1.5f;
+		minus.transform.position = At(18, 18).transform.position + Vector3.up * 3.5f;
+		g.Do("wait 0.05");
+		minus.rigidbody.velocity = Vector3.zero;
+		g.Do("wait 0.1");
+		Assert.Equal(Vector3.zero, minus.rigidbody.velocity);
+		// The plus magnet's push per game second is the same at twice the frames a game second.
+		Vector3 Push(float scale)
+		{
+			plus.transform.position = At(14, 18).transform.position + Vector3.up * 2;
+			plus.rigidbody.velocity = new Vector3(0, -2, 0);
+			Time.timeScale = scale;
+			g.Do("wait " + 0.1f / scale);
+			Time.timeScale = 1;
+			return plus.rigidbody.velocity;
+		}
+		Assert.Equal(Push(1), Push(0.5f));
 
 		g.Obj("DevyHolder/Devy").transform.position = g.Obj(bullet).transform.position + Vector3.right;
 		g.Do($"send {bullet} OnTriggerEnter Borders/Top", "wait 2.1");
