@@ -197,6 +197,7 @@ public class GameSceneTests
 		// Fire spreads along the oil and stops at an empty cell.
 		g.Do("send LevelLoader restartLevel");
 		Map.SetBlockAt(6, 2, 0, null);
+		Map.SetBlockAt(2, 2, 0, null);
 		Send(g, 4, 2, "Hit true");
 		Assert.All(new[] { 3, 4, 5 }, x => Assert.Equal("Fire", At(x, 2).tag));
 
