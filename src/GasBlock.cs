@@ -95,8 +95,8 @@ public class GasBlock : BlockInfo
 			pBlock.transform.FindChild("Cloud").FindChild("Sprite (cloud back)").gameObject.SetActive(false);
 			mBlock.transform.FindChild("Cloud").FindChild("Sprite (cloud back)").gameObject.SetActive(false);
 			
-			pBlock.transform.FindChild("Cloud").FindChild("Sprite (cloud back)").gameObject.SetActive(false);
-			mBlock.transform.FindChild("Cloud").FindChild("Sprite (cloud back)").gameObject.SetActive(false);
+			pBlock.transform.FindChild("Cloud").FindChild("Sprite (cloud blue)").gameObject.SetActive(false);
+			mBlock.transform.FindChild("Cloud").FindChild("Sprite (cloud blue)").gameObject.SetActive(false);
 
 			/* Add new poison-green colored clouds */
 			pBlock.transform.FindChild("Cloud").FindChild("Sprite (InfectedCloudFront)").gameObject.SetActive(true);

@@ -16,7 +16,7 @@ public class PortalBlock : BlockInfo {
         child = transform.FindChild("Portal").gameObject;
 
         //unparent child 1 from child 0 -> so both wont rotate
-        child.transform.FindChild("Portal1").parent = child.transform;
+        child.transform.FindChild("Portal1").parent = transform;
        
         switch (portalColor)
         {
