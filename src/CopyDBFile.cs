@@ -82,6 +82,8 @@ public class CopyDBFile : MonoBehaviour
 					{
 						
 						currentQr = new SQLiteQuery(db, "SELECT * FROM CharacterItems;");
+						currentQr.Release();
+						currentQr = new SQLiteQuery(db, "SELECT * FROM CharacterItems;");
 						while(currentQr.Step())
 						{
 							// OR IGNORE skips rows that would break a constraint. Ids with no
