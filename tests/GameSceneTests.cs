@@ -67,8 +67,10 @@ public class GameSceneTests
 		g.Do("tap PauseMenu/PauseResume", "wait 1.1");
 		Assert.False(g.Obj("PauseMenu").activeSelf);
 		Assert.Equal(1, Time.timeScale);
-		g.Do("key Escape");
+		// A back key held for 0.5 s pauses once: the menu's slide-in is not started again each frame.
+		g.Do("key Escape 0.5");
 		Assert.True(g.Obj("PauseMenu").activeSelf);
+		Assert.True(g.Get<Animation>("PauseMenu/PauseResume")["PauseButtonAnimation"].time > 0.4f);
 		g.Do("tap PauseMenu/PauseResume", "wait 1.1");
 
 		// Leaving the app saves the ice achievement first, then pauses.
