@@ -105,14 +105,9 @@ public class LevelLoader : MonoBehaviour {
 		StartCoroutine(PauseHome.animation.ReverseNonTimeScale(PauseHome.animation.clip));
 		StartCoroutine(PauseRestart.animation.ReverseNonTimeScale(PauseRestart.animation.clip));
 		StartCoroutine(levelNumberLabel.animation.ReverseNonTimeScale(levelNumberLabel.animation.clip));
-		// From the pause menu: bring back what PauseGame took, as ResumeGame does.
-		if(Time.timeScale == 0){
-			StartCoroutine(pauseButton.animation.Play("PauseElementAnimation",false,null));
-			AnimateUI();
-			Time.timeScale = 1;
-			goLeft.SetActive(true);
-			goRight.SetActive(true);
-		}
+		// From the pause menu: ResumeGame brings back what PauseGame took.
+		if(Time.timeScale == 0)
+			ResumeGame();
 		
 		// Repeated because a single pass can leave blocks behind; each pass clears more
 		// of what the earlier ones skipped.
