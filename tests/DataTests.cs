@@ -4,7 +4,7 @@ using Microsoft.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
-// Issues 2 and 5: the database from the start (first start, upgrade), what DatabaseGetter and the
+// The database from the start (first start, upgrade), what DatabaseGetter and the
 // look-ups read and write, and GameManager's balance and achievements.
 public class DataTests
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: effects, helpers and controls that no scene may hold, run through `add` (and `send`,
+// Effects, helpers and controls that no scene may hold, run through `add` (and `send`,
 // `key`, `swipe`, `wait`); public fields that a scene file would hold are set after `add`.
 public class EffectsTests
 {

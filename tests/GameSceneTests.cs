@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the game scene's jobs, run from the start; hits and contacts arrive through `send`.
+// The game scene, run from the start; hits and contacts arrive through `send`.
 public class GameSceneTests
 {
 	// From the menu, as a tapped level does: GameManager.currentLevel set, then LoadingScene.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the menu jobs, driven through the program's commands as a player would.
+// The menu, driven through the program's commands as a player would.
 public class MenuTests
 {
 	const string Music = "LeftMenu/MusicButton/StoreRoot/\"Image Button\"", Levels1 = "Levels/LevelsPanel/LevelsHolder1";

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the shop and skins jobs, driven through the program's commands as a player would.
+// The shop and the skins, driven through the program's commands as a player would.
 public class ShopTests
 {
 	const string Hats = "Shop/ShopItems/HatsIconsHolder", Worn = "Devi/Character/HatsHolder";

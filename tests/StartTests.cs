@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the start runs the first scene, which copies the database, makes the GameManager and opens the menu.
+// The start runs the first scene, which copies the database, makes the GameManager and opens the menu.
 public class StartTests
 {
 	[Fact]
