@@ -63,7 +63,7 @@ public class NormalBlock : BlockInfo {
 
             
         //create the new block with the new name
-            Block blockPrefab = (Block)blockLibrary.GetBlockByName(nextName);
+            Block blockPrefab = blockLibrary.GetBlockByName(nextName);
         	Block newBlock = Instantiate(blockPrefab) as Block;
  			newBlock.name = blockPrefab.name;
             // The replacement is tagged NormalBlock, so tag checks treat it as a normal block.

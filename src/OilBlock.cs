@@ -60,7 +60,7 @@ public class OilBlock : BlockInfo {
 
         BlockLibrary blockLibrary = UnityEngine.GameObject.Find("BlockLibrary").GetComponent<BlockLibrary>();
 
-        Block blockPrefab = (Block)blockLibrary.GetBlockByName("Fire");
+        Block blockPrefab = blockLibrary.GetBlockByName("Fire");
 
 
         Block newBlock = Instantiate(blockPrefab) as Block;

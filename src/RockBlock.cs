@@ -36,7 +36,7 @@ public class RockBlock : BlockInfo {
 				if (GameManager.instance.GetAudioSettings()){
 					GameObject.Find("Devy").gameObject.GetComponent<DevilCharacterController>().PlayWoodSound();
 				}
-                Block blockPrefab = (Block)blockLibrary.GetBlockByName("EmptyBlock");
+                Block blockPrefab = blockLibrary.GetBlockByName("EmptyBlock");
                 Block newBlock = Instantiate(blockPrefab) as Block;
                 newBlock.name = blockPrefab.name;
                 BoxCollider bc = (BoxCollider) newBlock.gameObject.GetComponent(typeof(BoxCollider));
@@ -46,7 +46,7 @@ public class RockBlock : BlockInfo {
 			}
 			else
 			{
-                Block blockPrefab = (Block)blockLibrary.GetBlockByName(nextName);
+                Block blockPrefab = blockLibrary.GetBlockByName(nextName);
 				Block newBlock = Instantiate(blockPrefab) as Block;
  				newBlock.name = blockPrefab.name;
                 // The next stage gets a RockBlock, so it can be hit again.

@@ -39,7 +39,7 @@ public class ScreenSize : MonoBehaviour {
 		int screenRatio = 0  ;
 		
 		// Rounded to two decimals, e.g. 960x640 gives 1.5 and code 15; unlisted ratios return 0.
-		float ratio = ((float)Mathf.Round(((float)screenWidth/(float)screenHeight)*100))/100;
+		float ratio = Mathf.Round(((float)screenWidth/(float)screenHeight)*100)/100;
 		
 		
 		if(ratio == 1.33f)

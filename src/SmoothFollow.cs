@@ -39,15 +39,15 @@ public class SmoothFollow : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		limitLeft = (int)3; 
-		limitRight = (int)-26;
+		limitLeft = 3; 
+		limitRight = -26;
 
 	}
 
 	public void levelStart(){
 		// Levels map to backgrounds in blocks of 30: levels 1-30 use Background1, 31-60 use
 		// Background2, so level 30 gives (29/30)+1 = 1 and level 31 gives 2.
-		int currentLevelBG = (int)((GameManager.instance.currentLevel-1)/30)+1;
+		int currentLevelBG = ((GameManager.instance.currentLevel-1)/30)+1;
 		string BGStr = "Background" + currentLevelBG.ToString ();
 		// Only swaps backgrounds when the block changes, so consecutive levels in one block keep
 		// the same layer references.
@@ -107,7 +107,7 @@ public class SmoothFollow : MonoBehaviour {
 
 	public void levelRestart(){
 
-		int currentLevelBG = (int)((GameManager.instance.currentLevel-1)/30)+1;
+		int currentLevelBG = ((GameManager.instance.currentLevel-1)/30)+1;
 		if (currentLevelBG != currentLevelBGNumber) {
 			currentLevelBGNumber = currentLevelBG;
 			string BGStr = "Background" + currentLevelBG.ToString ();

@@ -14,7 +14,7 @@ public class WoodBlock : BlockInfo {
 	protected override void Start()
 	{
 		child = transform.GetChild(0).gameObject;
-		blockLibrary = GameObject.Find("BlockLibrary").GetComponent<BlockLibrary>() as BlockLibrary;
+		blockLibrary = GameObject.Find("BlockLibrary").GetComponent<BlockLibrary>();
 		base.Start();
 	}
 
