@@ -32,12 +32,12 @@ public class AchievementBanner : MonoBehaviour
     /// </summary>
     public void initialize(AchievementsInfo info)
     {
-         string index = info.beforeDescription;
+         string title = info.beforeDescription;
          string description = info.afterDescription;
          int points = info.points;
          int achievement = info.achievementValue;
 
-        titleGo.GetComponent<UILabel>().text = index;
+        titleGo.GetComponent<UILabel>().text = title;
         descriptionGo.GetComponent<UILabel>().text = description;
         pointsGo.GetComponent<UILabel>().text = points.ToString();
 

@@ -787,7 +787,7 @@ public class DatabaseGetter{
 
     public static List<WorldInfo> getWorlds()
     {
-        List<WorldInfo> levelList = new List<WorldInfo>();
+        List<WorldInfo> worldList = new List<WorldInfo>();
         try
         {
             SQLiteDB dbRe = getDBFile();
@@ -801,11 +801,11 @@ public class DatabaseGetter{
                 info.Unlocked = q.GetInteger("Unlocked");
                 info.starsToUnlock = q.GetInteger("StarsToUnlock");
                 info.order = q.GetInteger("WOrder");
-                levelList.Add(info);
+                worldList.Add(info);
             }
             q.Release();
 
-            return levelList;
+            return worldList;
         }
         catch
         {
@@ -1026,10 +1026,10 @@ public class DatabaseGetter{
                 map.SetBlockAt(System.Convert.ToInt16(columnRow[0]), System.Convert.ToInt16(columnRow[1]), 0,blockNew, true);
                 // The block is read back from the map and configured there, so settings apply to
                 // the object the map actually holds at that cell.
-                Block blockMap = map.GetBlockAt(System.Convert.ToInt16(columnRow[0]), System.Convert.ToInt16(columnRow[1]), 0);
-                if (blockMap.gameObject.tag == "OneDirection")
+                Block placedBlock = map.GetBlockAt(System.Convert.ToInt16(columnRow[0]), System.Convert.ToInt16(columnRow[1]), 0);
+                if (placedBlock.gameObject.tag == "OneDirection")
                 {
-                    blockMap.gameObject.GetComponent<OneDirectionBlock>().direction = (OneDirectionBlock.Direction)(q.GetInteger("OneDirectionRotation"));
+                    placedBlock.gameObject.GetComponent<OneDirectionBlock>().direction = (OneDirectionBlock.Direction)(q.GetInteger("OneDirectionRotation"));
                 }
 
             }
@@ -1056,86 +1056,86 @@ public class DatabaseGetter{
             Block blockNew = Object.Instantiate(block) as Block;
             blockNew.name = block.name;
             map.SetBlockAt(System.Convert.ToInt16(columnRow[0]), System.Convert.ToInt16(columnRow[1]), 0,blockNew, true);
-            Block blockMap = map.GetBlockAt(System.Convert.ToInt16(columnRow[0]), System.Convert.ToInt16(columnRow[1]), 0);
+            Block placedBlock = map.GetBlockAt(System.Convert.ToInt16(columnRow[0]), System.Convert.ToInt16(columnRow[1]), 0);
 
             // MoveLeft, MoveRight, PatrolAxis and Circular are set on every block, so every prefab
             // in the library needs a BlockInfo component.
-            blockMap.gameObject.GetComponent<BlockInfo>().MovingLeft = q.GetInteger("MoveLeft");
+            placedBlock.gameObject.GetComponent<BlockInfo>().MovingLeft = q.GetInteger("MoveLeft");
 
-            blockMap.gameObject.GetComponent<BlockInfo>().MovingRight =  q.GetInteger("MoveRight");
+            placedBlock.gameObject.GetComponent<BlockInfo>().MovingRight =  q.GetInteger("MoveRight");
 
             // Integer columns are cast straight into enums; a stored number outside the enum's
             // range is still assigned without error.
-            blockMap.gameObject.GetComponent<BlockInfo>().patrolAxis =(PatrollingEntity.PatrolAxis)( q.GetInteger("PatrolAxis") );
+            placedBlock.gameObject.GetComponent<BlockInfo>().patrolAxis =(PatrollingEntity.PatrolAxis)( q.GetInteger("PatrolAxis") );
 
 
 
 
-            if (blockMap.gameObject.tag == "FanObstacle")
+            if (placedBlock.gameObject.tag == "FanObstacle")
             {
-                blockMap.gameObject.GetComponent<FanBlock>().fanRotation = (FanBlock.FanRotaion)(q.GetInteger("FanRotation"));
+                placedBlock.gameObject.GetComponent<FanBlock>().fanRotation = (FanBlock.FanRotaion)(q.GetInteger("FanRotation"));
             }
 
-            if (blockMap.gameObject.tag == "PortalBlock")
+            if (placedBlock.gameObject.tag == "PortalBlock")
             {
-                blockMap.gameObject.GetComponent<PortalBlock>().portalColor = (PortalBlock.PortalColor)(q.GetInteger("PortalColor"));
+                placedBlock.gameObject.GetComponent<PortalBlock>().portalColor = (PortalBlock.PortalColor)(q.GetInteger("PortalColor"));
             }
 
-            if (blockMap.gameObject.tag == "LaserBlock")
+            if (placedBlock.gameObject.tag == "LaserBlock")
             {
                 // Laser and falling-block timings are stored as text and parsed here, so they must
                 // be in a format float.Parse and int.Parse accept or the whole build stops.
-                blockMap.gameObject.GetComponent<LaserBlock>().offTime = float.Parse(q.GetString("LaserOff"));
-                blockMap.gameObject.GetComponent<LaserBlock>().onTime = float.Parse(q.GetString("LaserOn"));
-                blockMap.gameObject.GetComponent<LaserBlock>().heatTime = float.Parse(q.GetString("LaserHeat"));
+                placedBlock.gameObject.GetComponent<LaserBlock>().offTime = float.Parse(q.GetString("LaserOff"));
+                placedBlock.gameObject.GetComponent<LaserBlock>().onTime = float.Parse(q.GetString("LaserOn"));
+                placedBlock.gameObject.GetComponent<LaserBlock>().heatTime = float.Parse(q.GetString("LaserHeat"));
                 
 
 
             }
-            if (blockMap.gameObject.tag == "SpikeBlock")
+            if (placedBlock.gameObject.tag == "SpikeBlock")
             {
-                blockMap.gameObject.GetComponent<SpikeBlock>().spikeRotation = (SpikeBlock.SpikeRotaion)(q.GetInteger("SpikeRotation"));
+                placedBlock.gameObject.GetComponent<SpikeBlock>().spikeRotation = (SpikeBlock.SpikeRotaion)(q.GetInteger("SpikeRotation"));
             }
-            if (blockMap.gameObject.tag == "LaserBlock")
+            if (placedBlock.gameObject.tag == "LaserBlock")
             {
-                blockMap.gameObject.GetComponent<LaserBlock>().laserRotation = (LaserBlock.LaserRotaion)(q.GetInteger("LaserRotation"));
+                placedBlock.gameObject.GetComponent<LaserBlock>().laserRotation = (LaserBlock.LaserRotaion)(q.GetInteger("LaserRotation"));
             }
-            if (blockMap.gameObject.tag == "ArrowBlock")
+            if (placedBlock.gameObject.tag == "ArrowBlock")
             {
-                blockMap.gameObject.GetComponent<ArrowBlock>().arrowRotation = (ArrowBlock.ArrowRotaion)(q.GetInteger("ArrowRotation"));
+                placedBlock.gameObject.GetComponent<ArrowBlock>().arrowRotation = (ArrowBlock.ArrowRotaion)(q.GetInteger("ArrowRotation"));
             }
-            if (blockMap.gameObject.tag == "SpikeThrower")
+            if (placedBlock.gameObject.tag == "SpikeThrower")
             {
-                blockMap.gameObject.GetComponent<SpikesThrower>().throwerRotation = (SpikesThrower.ThrowerRotaion)(q.GetInteger("ThrowerRotation"));
+                placedBlock.gameObject.GetComponent<SpikesThrower>().throwerRotation = (SpikesThrower.ThrowerRotaion)(q.GetInteger("ThrowerRotation"));
             }
             
             // Only the value 1 means circular; any other number gives false.
-            blockMap.gameObject.GetComponent<BlockInfo>().Circular =(q.GetInteger("Circular") == 1) ? true : false;
-            if (blockMap.gameObject.tag == "AlphaBlock")
+            placedBlock.gameObject.GetComponent<BlockInfo>().Circular =(q.GetInteger("Circular") == 1) ? true : false;
+            if (placedBlock.gameObject.tag == "AlphaBlock")
             {
-                blockMap.gameObject.GetComponent<AlphaBlock>().onTime  = q.GetInteger("AlphaOn");
-                blockMap.gameObject.GetComponent<AlphaBlock>().offTime = q.GetInteger("AlphaOff");
+                placedBlock.gameObject.GetComponent<AlphaBlock>().onTime  = q.GetInteger("AlphaOn");
+                placedBlock.gameObject.GetComponent<AlphaBlock>().offTime = q.GetInteger("AlphaOff");
 
             }
 
-            if (blockMap.gameObject.tag == "FallingBlock")
+            if (placedBlock.gameObject.tag == "FallingBlock")
             {
-                blockMap.gameObject.GetComponent<FallingBlock>().weight = int.Parse(q.GetString("FallingMass"));
-                blockMap.gameObject.GetComponent<FallingBlock>().cooldown = int.Parse(q.GetString("FallingCooling"));
+                placedBlock.gameObject.GetComponent<FallingBlock>().weight = int.Parse(q.GetString("FallingMass"));
+                placedBlock.gameObject.GetComponent<FallingBlock>().cooldown = int.Parse(q.GetString("FallingCooling"));
 
             }
 
-            if (blockMap.gameObject.tag == "OneDirection")
+            if (placedBlock.gameObject.tag == "OneDirection")
             {
-                blockMap.gameObject.GetComponent<OneDirectionBlock>().direction = (OneDirectionBlock.Direction)(q.GetInteger("OneDirectionRotation"));
+                placedBlock.gameObject.GetComponent<OneDirectionBlock>().direction = (OneDirectionBlock.Direction)(q.GetInteger("OneDirectionRotation"));
             }
 
             // Gift blocks are hidden as they are placed so that only one of them can be shown
             // after the loop.
-            if (blockMap.gameObject.tag == "GiftBlock")
+            if (placedBlock.gameObject.tag == "GiftBlock")
             {
-                gifts.Add(blockMap);
-                blockMap.gameObject.SetActive(false);
+                gifts.Add(placedBlock);
+                placedBlock.gameObject.SetActive(false);
             }
 
             // The Devy position is reset on every row, so the last row read decides where it ends

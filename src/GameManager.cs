@@ -91,9 +91,9 @@ public class GameManager : MonoBehaviour {
 	public void PresentAchievementBanner(int achievementID)
 	{
 		AchievementsManager achMan = new AchievementsManager();
-		AchievementsInfo temp = achMan.getAchievementByID(achievementID);
+		AchievementsInfo achievement = achMan.getAchievementByID(achievementID);
 		GameObject banner = Instantiate(Resources.Load("AchievementBanner")) as GameObject;
-		banner.GetComponent<AchievementBanner>().initialize(temp);
+		banner.GetComponent<AchievementBanner>().initialize(achievement);
 		showingAchievement = true;
 	}
 	

@@ -204,8 +204,8 @@ public class LevelLoader : MonoBehaviour {
 			MusicButton.gameObject.GetComponent<UIImageButton>().normalSprite = "Menu_Sound_Off";
 			MusicButton.gameObject.GetComponent<UIImageButton>().hoverSprite = "Menu_Sound_Off";
 			MusicButton.gameObject.GetComponent<UIImageButton>().pressedSprite = "Menu_Sound_Off";
-			Transform temp1 = MusicButton.transform.FindChild("Background");
-			temp1.gameObject.GetComponent<UISprite>().spriteName = "Menu_Sound_Off";
+			Transform background = MusicButton.transform.FindChild("Background");
+			background.gameObject.GetComponent<UISprite>().spriteName = "Menu_Sound_Off";
 			Music = false;
 		}
 	}
@@ -353,8 +353,8 @@ public class LevelLoader : MonoBehaviour {
 			btn.GetComponent<UIImageButton>().normalSprite = "Menu_Sound_Off";
 			btn.GetComponent<UIImageButton>().hoverSprite = "Menu_Sound_Off";
 			btn.GetComponent<UIImageButton>().pressedSprite = "Menu_Sound_Off";
-			Transform temp1 = btn.transform.FindChild("Background");
-			temp1.gameObject.GetComponent<UISprite>().spriteName = "Menu_Sound_Off";
+			Transform background = btn.transform.FindChild("Background");
+			background.gameObject.GetComponent<UISprite>().spriteName = "Menu_Sound_Off";
 			Music = false;
 			
 			GameManager.instance.SetAudioSettings(false);
@@ -365,8 +365,8 @@ public class LevelLoader : MonoBehaviour {
 			btn.GetComponent<UIImageButton>().normalSprite = "Menu_Sound_On";
 			btn.GetComponent<UIImageButton>().hoverSprite = "Menu_Sound_On";
 			btn.GetComponent<UIImageButton>().pressedSprite = "Menu_Sound_On";
-			Transform temp1 = btn.transform.FindChild("Background");
-			temp1.gameObject.GetComponent<UISprite>().spriteName = "Menu_Sound_On";
+			Transform background = btn.transform.FindChild("Background");
+			background.gameObject.GetComponent<UISprite>().spriteName = "Menu_Sound_On";
 			Music = true;
 			
 			GameManager.instance.SetAudioSettings(true);

@@ -35,16 +35,16 @@ public class SwitchBlock : BlockInfo {
 		child.transform.FindChild("Sprite (switch upper part)").GetComponent<TweenRotation>().enabled = true;
 		child.transform.FindChild("Sprite (switch upper part)").GetComponent<UISprite>().spriteName = "switch upper part";
 		BlockMap blockMap = GameObject.Find("BlockLibrary").gameObject.GetComponent<BlockLibrary>().map;
-		int wallCount = blockMap.transform.GetChildCount();
-		for(int i = 0; i < wallCount; i ++)
+		int chunkCount = blockMap.transform.GetChildCount();
+		for(int i = 0; i < chunkCount; i ++)
 		{
-			Transform row = blockMap.transform.GetChild(i);
-			for(int j = 0; j < row.transform.GetChildCount(); j ++)
+			Transform chunk = blockMap.transform.GetChild(i);
+			for(int j = 0; j < chunk.transform.GetChildCount(); j ++)
 			{
-				Transform col = row.transform.GetChild(j);
-				if(col.tag == "WallBlock" && col != this.collider.transform)
+				Transform block = chunk.transform.GetChild(j);
+				if(block.tag == "WallBlock" && block != this.collider.transform)
 				{
-					walls.Add(col.gameObject);
+					walls.Add(block.gameObject);
 					// One Invoke is queued per wall. The first call turns off every queued wall
 					// and empties the list, so the later calls do nothing.
 					Invoke("RemoveWall", 0.3f);
