@@ -27,7 +27,7 @@ public class OCDPatrollingEntity : PatrollingEntity {
 	{
 		isMoving = start;
 		startPosition = transform.localPosition;
-		Vector3 along = patrolAxis == PatrolAxis.Horizontal ? Vector3.right : new Vector3(0, 1, 0);
+		Vector3 along = patrolAxis == PatrolAxis.Horizontal ? Vector3.right : Vector3.up;
 		Vector3 across = new Vector3(along.y, along.x, 0);
 		path.Clear();
 		path.Add(Vector3.zero);
