@@ -90,7 +90,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void PresentAchievementBanner(int achievementID)
 	{
-		AchievementsManager achMan = new AchievementsManager();
+		AchievementsManager achMan = Achievements();
 		AchievementsInfo achievement = achMan.getAchievementByID(achievementID);
 		GameObject banner = Instantiate(Resources.Load("AchievementBanner")) as GameObject;
 		banner.GetComponent<AchievementBanner>().initialize(achievement);
